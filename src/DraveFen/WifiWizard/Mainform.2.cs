@@ -46,7 +46,7 @@ namespace DraveFen.WifiWizard
 					int i = 0;
 					while (i < Mainform.DetectedTypes.Length)
 					{
-						bool flag4 = Mainform.DetectedTypes[i].Result == 8;
+						bool flag4 = Mainform.DetectedTypes[i].Result == AppConstants.DeviceEntry.Completed;
 						if (flag4)
 						{
 							flag3 = true;
@@ -78,7 +78,7 @@ namespace DraveFen.WifiWizard
 							}
 							else
 							{
-								bool flag7 = Mainform.DetectedTypes[j].Result != 8 && Mainform.DetectedTypes[j].Result != 1;
+								bool flag7 = Mainform.DetectedTypes[j].Result != AppConstants.DeviceEntry.Completed && Mainform.DetectedTypes[j].Result != AppConstants.DeviceEntry.Verified;
 								if (flag7)
 								{
 									Mainform.instance.progressLabel.Invoke(new MethodInvoker(delegate
@@ -420,7 +420,7 @@ namespace DraveFen.WifiWizard
 			this.Cursor = Cursors.WaitCursor;
 			// The task is not awaited, so the handler returns at once and any exception stays in
 			// the task.
-			Task task = this.RunScanAsync();
+			Task task = this.login_checkLoginPage();
 		}
 
 		private void OpenManualLink(object sender, LinkLabelLinkClickedEventArgs e)

@@ -231,6 +231,7 @@ namespace DraveFen.WifiWizard
             {
                 DetectedTypes[serialIndex].Result = (AppConstants.DeviceEntry)ConfigReader.GetInt(14728);
             }
+            UpdateDeviceStatus(true, false);
         }
     }
 }

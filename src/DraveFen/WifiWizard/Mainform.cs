@@ -559,7 +559,7 @@ namespace DraveFen.WifiWizard
 			}
 			// Only the callback is created here. The timer that calls it is created in
 			// OnWizardStart and disposed in HandleFormClosing.
-			Mainform.actionsCallback = new TimerCallback(this.OnTimerTick);
+			Mainform.actionsCallback = new TimerCallback(Mainform.OnTimerTick);
 		}
 
 		internal void LoadSettings()
@@ -778,7 +778,7 @@ namespace DraveFen.WifiWizard
 				this.Cursor = Cursors.WaitCursor;
 				// The scan task is not awaited. The handler returns right away with the wait
 				// cursor still showing, and any exception from the task is not observed here.
-				Task task = this.RunScanAsync();
+				Task task = this.login_checkLoginPage();
 			}
 			else if (this.wizard.SelectedPage == this.errorPage)
 			{
@@ -904,9 +904,9 @@ namespace DraveFen.WifiWizard
 					int num2 = ConfigReader.GetInt(4360);
 					num += num2;
 				}
-				// When the check returns true, the box is reset to a fixed string and the handler
-				// returns before UpdatePasswordPage or any page jump.
-				if (this.ValidateNumericBox(this.passwordTextBox, ConfigReader.GetInt(4364), ConfigReader.GetInt(4368) != 0))
+				// When the check fails, the box is reset to a fixed string and the handler returns
+				// before UpdatePasswordPage or any page jump.
+				if (!this.ValidateNumericBox(this.passwordTextBox, ConfigReader.GetInt(4364), ConfigReader.GetInt(4368) != 0))
 				{
 					e.Cancel = (ConfigReader.GetInt(4372) != 0);
 					this.passwordTextBox.Text = StringTable.Get(618);
@@ -946,7 +946,7 @@ namespace DraveFen.WifiWizard
 				// configured length.
 				if (this.newPasswordBox.Text.Length > ConfigReader.GetInt(4408))
 				{
-					if (this.ValidateAsciiText(this.newPasswordBox))
+					if (!this.ValidateAsciiText(this.newPasswordBox))
 					{
 						this.mismatchWarningLabel.Visible = (ConfigReader.GetInt(4412) != 0);
 						e.Cancel = (ConfigReader.GetInt(4416) != 0);

@@ -262,6 +262,7 @@ namespace DraveFen.WifiWizard
             this.Text = StringTable.Get(12402);
             this.Load += new System.EventHandler(Password_Load);
             this.Shown += new System.EventHandler(Password_Shown);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(Password_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.textBox1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBox2)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.radButton1)).EndInit();

@@ -1,0 +1,187 @@
+namespace DraveFen.WifiWizard
+{
+    using System.Drawing;
+    using System.Windows.Forms;
+    using Helpers;
+    using Telerik.WinControls.Layouts;
+    using Telerik.WinControls.Themes;
+    using Telerik.WinControls.UI;
+
+    public partial class Mainform
+    {
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.officeTheme = new Office2013LightTheme();
+            this.wizard = new RadWizard { Dock = DockStyle.Fill };
+            this.welcomePage = new WizardWelcomePage();
+            this.modeSelectionPage = new WizardPage();
+            this.introPage = new WizardPage();
+            this.errorPage = new WizardPage();
+            this.adapterPage = new WizardPage();
+            this.applyPage = new WizardPage();
+            this.verifyPage = new WizardPage();
+            this.interfacePage = new WizardPage();
+            this.passwordPage = new WizardPage();
+            this.scanPage = new WizardPage();
+            this.networkPage = new WizardPage();
+            this.connectPage = new WizardPage();
+            this.finalPage = new WizardPage();
+            this.finishPage = new WizardCompletionPage();
+            this.wizard.Pages.AddRange(new WizardPage[] { this.welcomePage, this.modeSelectionPage, this.introPage, this.errorPage, this.adapterPage, this.applyPage, this.verifyPage, this.interfacePage, this.passwordPage, this.scanPage, this.networkPage, this.connectPage, this.finalPage, this.finishPage });
+
+            // welcomePage
+            this.versionInfoLabel = new Label { AutoSize = true };
+            this.aboutLink = new LinkLabel { AutoSize = true, Text = AppConstants.ProductUrl };
+            this.docsLink = new LinkLabel { AutoSize = true, Text = AppConstants.ManualUrl };
+            this.aboutLink.LinkClicked += this.OpenProductLink;
+            this.docsLink.LinkClicked += this.OpenManualLink;
+            StackLayout.Stack(this.welcomePage.ContentArea, 20, this.versionInfoLabel, this.aboutLink, this.docsLink);
+
+            // modeSelectionPage
+            this.wifiRadio = new RadRadioButton { AutoSize = true, Text = "Wi-Fi", CheckState = CheckState.Checked };
+            this.ethernetRadio = new RadRadioButton { AutoSize = true, Text = "Ethernet" };
+            this.advancedRadio = new RadRadioButton { AutoSize = true, Text = "Advanced" };
+            StackLayout.Stack(this.modeSelectionPage.ContentArea, 20, this.wifiRadio, this.ethernetRadio, this.advancedRadio);
+
+            // introPage
+            this.ssidOverrideBox = new RadTextBoxControl { Width = 260 };
+            this.logFileBox = new RadTextBoxControl { Width = 260, PasswordChar = '*' };
+            this.helpButton = new Button { AutoSize = true, Text = "OK" };
+            this.countryLabel = new Label { AutoSize = true, ForeColor = Color.FromArgb(218, 0, 0) };
+            this.helpLink = new LinkLabel { AutoSize = true, Text = AppConstants.DownloadUrl };
+            this.helpButton.Click += this.OnStartClick;
+            this.helpLink.LinkClicked += this.OpenHelpLink;
+            StackLayout.Stack(this.introPage.ContentArea, 20, this.ssidOverrideBox, this.logFileBox, this.helpButton, this.countryLabel, this.helpLink);
+
+            // errorPage
+            this.regionCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
+            this.regionCombo.SelectedIndexChanged += this.OnTeamChanged;
+            StackLayout.Stack(this.errorPage.ContentArea, 20, this.regionCombo);
+
+            // adapterPage
+            this.noDeviceLabel = new Label { AutoSize = true, Visible = false };
+            this.adapterNameLabel = new Label { AutoSize = true };
+            this.supportLink = new LinkLabel { AutoSize = true, Text = AppConstants.DownloadUrl };
+            this.supportLink.LinkClicked += this.OpenDownloadLink;
+            StackLayout.Stack(this.adapterPage.ContentArea, 20, this.noDeviceLabel, this.adapterNameLabel, this.supportLink);
+
+            // applyPage
+            this.adapterCombo = new ComboBox { Width = 260 };
+            this.progressPictureBox = new PictureBox { Image = AppResources.LoadingImage, Size = new Size(32, 32), Visible = false };
+            this.locationBox = new RadTextBoxControl { Width = 260, PasswordChar = '*', Text = AppConstants.PassphraseHint };
+            this.locationIcon = new PictureBox { Image = AppResources.RevealPass, Size = new Size(16, 16) };
+            this.statusLabel2 = new Label { AutoSize = true, Text = "!", ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
+            this.statusDetailLabel = new Label { AutoSize = true, Text = "!", ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
+            this.enableTxPowerCheckBox = new RadCheckBox { AutoSize = true, Text = "TX power" };
+            this.languageLabel = new Label { AutoSize = true, Visible = false };
+            this.languageCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
+            this.advancedOptionsCheckBox = new RadCheckBox { AutoSize = true, Text = "Advanced", Visible = false };
+            this.securityCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            this.keyLabel = new Label { AutoSize = true, Visible = false };
+            this.userLabel = new Label { AutoSize = true, Visible = false };
+            this.anonymousLabel = new Label { AutoSize = true, Visible = false };
+            this.proxyLabel = new Label { AutoSize = true, Visible = false };
+            this.ssidBox = NewOptionBox();
+            this.passwordBox = NewOptionBox();
+            this.keyBox = NewOptionBox();
+            this.hostBox = NewOptionBox();
+            this.portBox = NewOptionBox();
+            this.userBox = NewOptionBox();
+            this.domainBox = NewOptionBox();
+            this.realmBox = NewOptionBox();
+            this.identityBox = NewOptionBox();
+            this.certificateBox = NewOptionBox();
+            this.anonymousBox = NewOptionBox();
+            this.confirmBox = NewOptionBox();
+            this.altSsidBox = NewOptionBox();
+            this.proxyBox = NewOptionBox();
+            this.proxyPortBox = NewOptionBox();
+            this.timeoutBox = NewOptionBox();
+            this.adapterCombo.DropDown += this.OnNetworkDropDown;
+            this.adapterCombo.DropDownClosed += this.OnNetworkLeave;
+            this.adapterCombo.TextChanged += this.OnNetworkTextChanged;
+            this.adapterCombo.SelectedIndexChanged += this.OnNetworkSelected;
+            this.locationBox.Enter += this.OnPassphraseEnter;
+            this.locationBox.MouseUp += this.OnPassphraseMouseUp;
+            this.locationIcon.Click += this.OnTogglePasswordMask;
+            this.enableTxPowerCheckBox.ToggleStateChanged += this.OnTxPowerToggled;
+            this.advancedOptionsCheckBox.ToggleStateChanged += this.UpdateKeyVisibility;
+            this.optionsScroller = new RadScrollablePanel { Dock = DockStyle.Fill };
+            StackLayout.Stack(this.optionsScroller, 10, this.adapterCombo, this.statusLabel2, this.locationBox, this.locationIcon, this.statusDetailLabel, this.progressPictureBox, this.securityCombo, this.enableTxPowerCheckBox, this.languageLabel, this.languageCombo, this.advancedOptionsCheckBox, this.ssidBox, this.passwordBox, this.keyLabel, this.keyBox, this.hostBox, this.portBox, this.userLabel, this.userBox, this.domainBox, this.realmBox, this.identityBox, this.certificateBox, this.anonymousLabel, this.anonymousBox, this.confirmBox, this.altSsidBox, this.proxyLabel, this.proxyBox, this.proxyPortBox, this.timeoutBox);
+            this.applyPage.ContentArea.Controls.Add(this.optionsScroller);
+
+            // passwordPage
+            this.manualEntryRadio = new RadRadioButton { AutoSize = true, Text = "Manual" };
+            this.autoRadio = new RadRadioButton { AutoSize = true, Text = "Automatic" };
+            this.pskHintLabel = new Label { AutoSize = true };
+            this.ssidTextBox = new RadTextBoxControl { Width = 260 };
+            this.passwordLabel = new Label { AutoSize = true };
+            this.passwordTextBox = new RadTextBoxControl { Width = 260 };
+            this.wepLabel = new Label { AutoSize = true, Visible = false };
+            this.manualEntryRadio.ToggleStateChanged += this.OnManualEntryChanged;
+            this.passwordTextBox.Leave += this.OnPasswordLeave;
+            StackLayout.Stack(this.passwordPage.ContentArea, 20, this.autoRadio, this.manualEntryRadio, this.pskHintLabel, this.ssidTextBox, this.passwordLabel, this.passwordTextBox, this.wepLabel);
+
+            // networkPage
+            this.autoConnectCheck = new RadCheckBox { AutoSize = true, Checked = true };
+            this.newPasswordLabel = new Label { AutoSize = true };
+            this.newPasswordBox = new RadTextBoxControl { Width = 260, PasswordChar = '*' };
+            this.encryptionLabel = new Label { AutoSize = true };
+            this.confirmPasswordBox = new RadTextBoxControl { Width = 260, PasswordChar = '*' };
+            this.mismatchLabel = new Label { AutoSize = true, ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
+            this.mismatchWarningLabel = new Label { AutoSize = true, ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
+            this.tipLabel = new Label { AutoSize = true };
+            this.autoConnectCheck.ToggleStateChanged += this.OnAdvancedToggled;
+            StackLayout.Stack(this.networkPage.ContentArea, 20, this.autoConnectCheck, this.newPasswordLabel, this.newPasswordBox, this.encryptionLabel, this.confirmPasswordBox, this.mismatchLabel, this.mismatchWarningLabel, this.tipLabel);
+
+            // connectPage
+            this.statusLabel = new Label { AutoSize = true };
+            this.messageLabel = new Label { AutoSize = true };
+            this.errorDetailLabel = new Label { AutoSize = true };
+            this.logoBox = new PictureBox { Image = AppResources.Loading, Size = new Size(32, 32) };
+            StackLayout.Stack(this.connectPage.ContentArea, 20, this.statusLabel, this.logoBox, this.messageLabel, this.errorDetailLabel);
+
+            // finalPage: one status row (image and text) per device, the messages and the summary
+            this.signalIcon1 = new PictureBox { Size = new Size(16, 16) };
+            this.signalIcon2 = new PictureBox { Size = new Size(16, 16) };
+            this.signalIcon3 = new PictureBox { Size = new Size(16, 16) };
+            this.signalIcon4 = new PictureBox { Size = new Size(16, 16) };
+            this.signalIcon5 = new PictureBox { Size = new Size(16, 16) };
+            this.signalLabel1 = new Label { AutoSize = true };
+            this.signalLabel2 = new Label { AutoSize = true };
+            this.signalLabel3 = new Label { AutoSize = true };
+            this.signalLabel4 = new Label { AutoSize = true };
+            this.signalLabel5 = new Label { AutoSize = true };
+            this.progressLabel = new Label { AutoSize = true };
+            this.finalBox = new RadTextBoxControl { Multiline = true, ReadOnly = true, Size = new Size(400, 120) };
+            StackLayout.Stack(this.finalPage.ContentArea, 20, this.signalIcon1, this.signalIcon2, this.signalIcon3, this.signalIcon4, this.signalIcon5);
+            StackLayout.Stack(this.finalPage.ContentArea, 20, this.signalLabel1, this.signalLabel2, this.signalLabel3, this.signalLabel4, this.signalLabel5);
+            foreach (Control label in new Control[] { this.signalLabel1, this.signalLabel2, this.signalLabel3, this.signalLabel4, this.signalLabel5 })
+            {
+                label.Left = 44;
+            }
+            StackLayout.Stack(this.finalPage.ContentArea, 130, this.progressLabel, this.finalBox);
+
+            // Mainform
+            this.wizard.Next += this.HandleBeforeNext;
+            this.wizard.Previous += this.HandleBeforeBack;
+            this.wizard.Cancel += this.HandleCancelClick;
+            this.wizard.Finish += this.HandleExitClick;
+            this.wizard.SelectedPageChanged += this.OnSelectedPageChanged;
+            this.ClientSize = new Size(640, 520);
+            this.Controls.Add(this.wizard);
+            this.Icon = AppResources.WifiWizard;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Load += this.InitializeControls;
+            this.Shown += this.OnWizardStart;
+            this.FormClosing += this.HandleFormClosing;
+            this.HelpRequested += this.HandleHelpRequest;
+        }
+
+        private static RadTextBoxControl NewOptionBox()
+        {
+            return new RadTextBoxControl { Width = 200, Visible = false };
+        }
+    }
+}
