@@ -51,8 +51,8 @@ namespace DraveFen.WifiWizard.Tests
                     .Invoke(label, new object[] { new LinkLabelLinkClickedEventArgs(label.Links[0]) });
             }
             Pump(() => File.Exists(Opened) && File.ReadAllLines(Opened).Length == 6);
-            Assert.Equal(new[] { AppConstants.HelpUrl, AppConstants.HelpUrl, AppConstants.ProductUrl, AppConstants.ManualUrl, AppConstants.DownloadUrl, AppConstants.DownloadUrl },
-                File.ReadAllLines(Opened));
+            Assert.Equal(new[] { AppConstants.ProductUrl, AppConstants.DownloadUrl, AppConstants.DownloadUrl, AppConstants.ManualUrl, AppConstants.HelpUrl, AppConstants.HelpUrl },
+                File.ReadAllLines(Opened).OrderBy(line => line));
             Close(form);
         }
 

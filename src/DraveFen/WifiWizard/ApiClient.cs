@@ -9,7 +9,7 @@ namespace DraveFen.WifiWizard
     using System.Threading.Tasks;
 
     /// <summary>
-    /// The account and serial service. Mode names the appSettings key (in WifiWizard.exe.config)
+    /// The account and serial service. Mode names the appSettings key (App.config, WifiWizard.exe.config when built)
     /// whose value is the service address.
     /// </summary>
     internal static class ApiClient
