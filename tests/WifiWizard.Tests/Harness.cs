@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DraveFen.AccountService;
 using Telerik.WinControls.UI;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -63,6 +66,17 @@ namespace DraveFen.WifiWizard.Tests
                 + "\",\"FailWrites\":" + failWrites.ToString().ToLower() + ",\"Memory\":[" + power + "],\"Networks\":[\"Office\",\"Lab\"]}";
         }
 
+        /// <summary>Opens the wizard and goes through the mode page to adapterPage, where the devices are checked.</summary>
+        internal static Mainform OpenOnDevices(string radio)
+        {
+            StartService();
+            Mainform form = Open();
+            ChooseMode(form, radio);
+            Assert.Equal("adapterPage", PageName(form));
+            Pump(() => ((DeviceInfo[])Static("DetectedTypes")).All(d => d.Result != AppConstants.DeviceEntry.Ongoing));
+            return form;
+        }
+
         internal static string DevicesText()
         {
             return File.ReadAllText(Path.Combine(Folder, "devices.json"));
@@ -73,6 +87,10 @@ namespace DraveFen.WifiWizard.Tests
             foreach (string name in new[] { "Handles", "DetectedTypes", "ActionsTimer", "WarningMessages" })
             {
                 SetStatic(name, null);
+            }
+            foreach (string name in new[] { "autoStart", "enableHelp", "isRunningProbe", "autoConnect", "isFinishing", "isScanEnabled" })
+            {
+                SetStatic(name, false);
             }
             SetStatic("ProfileFolder", Path.Combine(Folder, "profiles"));
             Mainform form = new Mainform(args);
@@ -154,8 +172,32 @@ namespace DraveFen.WifiWizard.Tests
             return false;
         }
 
+        /// <summary>
+        /// Answers each Password dialog that opens with the next entry, as a user types it and
+        /// presses OK; returns whether the dialog's error label showed after each answer.
+        /// </summary>
+        internal static List<bool> AnswerPasswords(params string[] answers)
+        {
+            Queue<string> queue = new Queue<string>(answers);
+            List<bool> refused = new List<bool>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Password dialog = Application.OpenForms.OfType<Password>().FirstOrDefault(f => f.Visible);
+                if (dialog == null) return;
+                if (queue.Count == 0) { timer.Stop(); return; }
+                FieldInfo box = typeof(Password).GetField("textBox2", BindingFlags.Instance | BindingFlags.NonPublic);
+                ((TextBox)box.GetValue(dialog)).Text = queue.Dequeue();
+                ((Button)typeof(Password).GetField("radButton2", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+                refused.Add(((Label)typeof(Password).GetField("label2", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Visible);
+            };
+            timer.Start();
+            return refused;
+        }
+
         internal static void Close(Mainform form)
         {
+            Pump(() => form.WorkerThread == null || !form.WorkerThread.IsAlive);
             form.Close();
             form.Dispose();
         }
