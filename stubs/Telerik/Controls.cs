@@ -76,9 +76,9 @@ namespace Telerik.WinControls.UI
     {
         public event StateChangedEventHandler ToggleStateChanged;
 
-        protected override void OnCheckStateChanged(EventArgs e)
+        protected override void OnCheckedChanged(EventArgs e)
         {
-            base.OnCheckStateChanged(e);
+            base.OnCheckedChanged(e);
             ToggleStateChanged?.Invoke(this, new StateChangedEventArgs(CheckState));
         }
     }

@@ -143,8 +143,8 @@ namespace DraveFen.WifiWizard.Tests
             Next(form);
             Assert.Equal("connectPage", PageName(form));
             Pump(() => refused.Count == 1);
-            Assert.Equal(2, DevicesText().Split(new[] { "\"Password\": \"new-pass\"" }, System.StringSplitOptions.None).Length - 1);
             Close(form);
+            Assert.Equal(2, DevicesText().Split(new[] { "\"Password\": \"new-pass\"" }, System.StringSplitOptions.None).Length - 1);
         }
     }
 }

@@ -24,6 +24,7 @@ namespace DraveFen.WifiWizard.Tests
         static Harness()
         {
             Directory.CreateDirectory(Folder);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Folder, true);
             Environment.SetEnvironmentVariable("DRAVEFEN_DEVICES", Path.Combine(Folder, "devices.json"));
             foreach (string name in new[] { "S01739", "explorer.exe" })
             {
