@@ -57,7 +57,7 @@ namespace DraveFen.WifiWizard.Tests
         }
 
         [Fact]
-        public void CancelClosesAndClosingDisposesTheTimer()
+        public void CancelAndExitCloseAndClosingDisposesTheTimer()
         {
             Mainform form = Open();
             bool closed = false;
@@ -65,6 +65,14 @@ namespace DraveFen.WifiWizard.Tests
             Wizard(form).CancelButton.PerformClick();
             Assert.True(closed);
             Assert.Null(Mainform.ActionsTimer);
+            form.Dispose();
+
+            form = Open();
+            closed = false;
+            form.FormClosed += (s, e) => closed = true;
+            Wizard(form).SelectedPage = Get<WizardPage>(form, "finishPage");
+            Next(form);
+            Assert.True(closed);
             form.Dispose();
         }
     }

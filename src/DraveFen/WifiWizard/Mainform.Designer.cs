@@ -64,7 +64,7 @@ namespace DraveFen.WifiWizard
             this.adapterNameLabel = new Label { AutoSize = true };
             this.supportLink = new LinkLabel { AutoSize = true, Text = AppConstants.DownloadUrl };
             this.supportLink.LinkClicked += this.OpenDownloadLink;
-            StackLayout.Stack(this.adapterPage.ContentArea, 20, this.noDeviceLabel, this.adapterNameLabel, this.supportLink);
+            StackLayout.Stack(this.adapterPage.ContentArea, 20, this.supportLink, this.noDeviceLabel, this.adapterNameLabel);
 
             // applyPage
             this.adapterCombo = new ComboBox { Width = 260 };
@@ -154,7 +154,7 @@ namespace DraveFen.WifiWizard
             this.signalLabel4 = new Label { AutoSize = true };
             this.signalLabel5 = new Label { AutoSize = true };
             this.progressLabel = new Label { AutoSize = true };
-            this.finalBox = new RadTextBoxControl { Multiline = true, ReadOnly = true, Size = new Size(400, 120) };
+            this.finalBox = new RadTextBoxControl { Multiline = true, ReadOnly = true, WordWrap = false, ScrollBars = ScrollBars.Both, Size = new Size(560, 120) };
             StackLayout.Stack(this.finalPage.ContentArea, 20, this.signalIcon1, this.signalIcon2, this.signalIcon3, this.signalIcon4, this.signalIcon5);
             StackLayout.Stack(this.finalPage.ContentArea, 20, this.signalLabel1, this.signalLabel2, this.signalLabel3, this.signalLabel4, this.signalLabel5);
             foreach (Control label in new Control[] { this.signalLabel1, this.signalLabel2, this.signalLabel3, this.signalLabel4, this.signalLabel5 })
