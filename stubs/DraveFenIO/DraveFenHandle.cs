@@ -1,8 +1,8 @@
 // Stand-in for the maker's device SDK. No device is driven: the connected devices are read from a
 // JSON file, the path in DRAVEFEN_DEVICES (default devices.json beside the program), read again on
 // every call so that a device removed from the file is seen as unplugged. "Networks" lists what a
-// device's Wi-Fi scan finds. Writes to a device's
-// memory or password are saved back into the file. A device with "FailWrites": true refuses writes.
+// device's Wi-Fi scan finds. Writes to a device's memory or password are saved back into the file;
+// a device with "FailWrites": true refuses them.
 using System;
 using System.Collections.Generic;
 using System.IO;

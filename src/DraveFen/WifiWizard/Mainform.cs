@@ -776,7 +776,7 @@ namespace DraveFen.WifiWizard
 			{
 				e.Cancel = (ConfigReader.GetInt(4264) != 0);
 				this.Cursor = Cursors.WaitCursor;
-				// The scan task is not awaited. The handler returns right away with the wait
+				// The sign-in task is not awaited. The handler returns right away with the wait
 				// cursor still showing, and any exception from the task is not observed here.
 				Task task = this.login_checkLoginPage();
 			}
