@@ -46,7 +46,7 @@ namespace DraveFen.SDK.DraveFenIO
         /// <summary>False once the device has been unplugged (removed from the file).</summary>
         public bool IsConnected { get { return Load().Any(d => d.Serial == SerialNumber); } }
 
-        public static string DevicesFile
+        private static string DevicesFile
         {
             get { return Environment.GetEnvironmentVariable("DRAVEFEN_DEVICES") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "devices.json"); }
         }

@@ -17,8 +17,6 @@ namespace Telerik.WinControls.UI
     {
         public WizardPage() { ContentArea = new Panel { Dock = DockStyle.Fill, AutoScroll = true }; }
         public Panel ContentArea { get; }
-        public string Name { get; set; }
-        public string Title { get; set; }
     }
 
     public class WizardWelcomePage : WizardPage { }
@@ -52,8 +50,6 @@ namespace Telerik.WinControls.UI
         private readonly List<RadHostItem> items = new List<RadHostItem>();
 
         internal RadElementCollection(Control owner) { this.owner = owner; }
-
-        public int Count { get { return items.Count; } }
 
         public RadHostItem this[int index] { get { return items[index]; } }
 

@@ -48,7 +48,6 @@ namespace DraveFen.WifiWizard
 
         internal sealed class UserProfile
         {
-            public string Email { get; set; }
             public List<TeamInfo> Teams { get; set; }
         }
 
