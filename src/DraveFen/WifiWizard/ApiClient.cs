@@ -28,8 +28,7 @@ namespace DraveFen.WifiWizard
             NoResponse = 0,
             Success = 1,
             WrongPassword = 2,
-            UnknownAccount = 3,
-            ServiceError = 4
+            UnknownAccount = 3
         }
 
         internal sealed class LoginRequest
@@ -82,7 +81,7 @@ namespace DraveFen.WifiWizard
                 }
                 else if (!response.IsSuccessStatusCode)
                 {
-                    LoginResult = LoginStatus.ServiceError;
+                    LoginResult = LoginStatus.NoResponse;
                 }
                 else
                 {
