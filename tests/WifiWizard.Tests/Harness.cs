@@ -159,18 +159,12 @@ namespace DraveFen.WifiWizard.Tests
             Application.DoEvents();
         }
 
-        /// <summary>Chooses a mode on modeSelectionPage by its radio and presses Next.</summary>
+        /// <summary>From the welcome page, chooses a mode on modeSelectionPage by its radio and presses Next.</summary>
         internal static void ChooseMode(Mainform form, string radio)
         {
-            Pump(() => PageName(form) == "modeSelectionPage" || Go(form));
+            Next(form);
             Get<RadRadioButton>(form, radio).CheckState = CheckState.Checked;
             Next(form);
-        }
-
-        private static bool Go(Mainform form)
-        {
-            Next(form);
-            return false;
         }
 
         /// <summary>
