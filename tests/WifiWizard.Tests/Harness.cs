@@ -26,13 +26,12 @@ namespace DraveFen.WifiWizard.Tests
             Directory.CreateDirectory(Folder);
             AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Folder, true);
             Environment.SetEnvironmentVariable("DRAVEFEN_DEVICES", Path.Combine(Folder, "devices.json"));
-            foreach (string name in new[] { "S01739", "explorer.exe" })
-            {
-                string script = Path.Combine(Folder, name);
-                File.WriteAllText(script, "#!/bin/sh\necho \"$@\" >> " + Opened + "\n");
-                Process.Start("chmod", "+x " + script).WaitForExit();
-            }
-            Environment.SetEnvironmentVariable("PATH", Folder + ":" + Environment.GetEnvironmentVariable("PATH"));
+            // The fallback programs in stubs/bin hand each address to xdg-open, recorded here.
+            string script = Path.Combine(Folder, "xdg-open");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$@\" >> " + Opened + "\n");
+            Process.Start("chmod", "+x " + script).WaitForExit();
+            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/bin"));
+            Environment.SetEnvironmentVariable("PATH", Folder + ":" + stubs + ":" + Environment.GetEnvironmentVariable("PATH"));
         }
 
         /// <summary>The account service stand-in on the default mode's address.</summary>
