@@ -113,6 +113,7 @@ namespace DraveFen.WifiWizard.Tests
             Next(form);
             Assert.Equal("scanPage", PageName(form));
             Assert.True(Get<Label>(form, "wepLabel").Visible);
+            Assert.NotEmpty(Get<Label>(form, "wepLabel").Text);
             Close(form);
         }
 
@@ -134,10 +135,12 @@ namespace DraveFen.WifiWizard.Tests
             Next(form);
             Assert.Equal("networkPage", PageName(form));
             Assert.True(Get<Label>(form, "mismatchLabel").Visible);
+            Assert.NotEmpty(Get<Label>(form, "mismatchLabel").Text);
             first.Text = second.Text = "nouvé";
             Next(form);
             Assert.Equal("networkPage", PageName(form));
             Assert.True(Get<Label>(form, "mismatchWarningLabel").Visible);
+            Assert.NotEmpty(Get<Label>(form, "mismatchWarningLabel").Text);
             first.Text = second.Text = "new-pass";
             System.Collections.Generic.List<bool> refused = AnswerPasswords("new-pass");
             Next(form);

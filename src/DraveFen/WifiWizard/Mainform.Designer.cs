@@ -118,7 +118,7 @@ namespace DraveFen.WifiWizard
             this.ssidTextBox = new RadTextBoxControl { Width = 260 };
             this.passwordLabel = new Label { AutoSize = true };
             this.passwordTextBox = new RadTextBoxControl { Width = 260 };
-            this.wepLabel = new Label { AutoSize = true, Visible = false };
+            this.wepLabel = new Label { AutoSize = true, Text = "!", Visible = false };
             this.manualEntryRadio.ToggleStateChanged += this.OnManualEntryChanged;
             this.passwordTextBox.Leave += this.OnPasswordLeave;
             StackLayout.Stack(this.passwordPage.ContentArea, 20, this.autoRadio, this.manualEntryRadio, this.pskHintLabel, this.ssidTextBox, this.passwordLabel, this.passwordTextBox, this.wepLabel);
@@ -129,8 +129,8 @@ namespace DraveFen.WifiWizard
             this.newPasswordBox = new RadTextBoxControl { Width = 260, PasswordChar = '*' };
             this.encryptionLabel = new Label { AutoSize = true };
             this.confirmPasswordBox = new RadTextBoxControl { Width = 260, PasswordChar = '*' };
-            this.mismatchLabel = new Label { AutoSize = true, ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
-            this.mismatchWarningLabel = new Label { AutoSize = true, ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
+            this.mismatchLabel = new Label { AutoSize = true, Text = "!", ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
+            this.mismatchWarningLabel = new Label { AutoSize = true, Text = "!", ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
             this.tipLabel = new Label { AutoSize = true };
             this.autoConnectCheck.ToggleStateChanged += this.OnAdvancedToggled;
             StackLayout.Stack(this.networkPage.ContentArea, 20, this.autoConnectCheck, this.newPasswordLabel, this.newPasswordBox, this.encryptionLabel, this.confirmPasswordBox, this.mismatchLabel, this.mismatchWarningLabel, this.tipLabel);
