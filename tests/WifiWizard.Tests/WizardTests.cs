@@ -42,8 +42,8 @@ namespace DraveFen.WifiWizard.Tests
             File.Delete(Opened);
             Mainform form = Open();
             Wizard(form).HelpButton.PerformClick();
-            typeof(Control).GetMethod("OnHelpRequested", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(form, new object[] { new HelpEventArgs(default(System.Drawing.Point)) });
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(form, new object[] { new KeyEventArgs(Keys.F1) });
             foreach (string link in new[] { "aboutLink", "docsLink", "helpLink", "supportLink" })
             {
                 LinkLabel label = Get<LinkLabel>(form, link);

@@ -177,6 +177,9 @@ namespace DraveFen.WifiWizard
             this.Shown += this.OnWizardStart;
             this.FormClosing += this.HandleFormClosing;
             this.HelpRequested += this.HandleHelpRequest;
+            // Windows turns F1 into HelpRequested; Mono's WinForms doesn't, so the key raises it here.
+            this.KeyPreview = true;
+            this.KeyDown += (s, e) => { if (e.KeyCode == Keys.F1) { e.SuppressKeyPress = true; this.OnHelpRequested(new HelpEventArgs(MousePosition)); } };
         }
 
         private static RadTextBoxControl NewOptionBox()
