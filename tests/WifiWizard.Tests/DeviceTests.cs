@@ -100,6 +100,7 @@ namespace DraveFen.WifiWizard.Tests
             Assert.Equal("4321", box.Text);
             Get<RadRadioButton>(form, "manualEntryRadio").Checked = true;
             Assert.True(box.Visible);
+            Assert.Equal("4321", box.Text);
             Assert.True(Get<RadTextBoxControl>(form, "ssidTextBox").Visible);
             box.Text = " 12 34 ";
             typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(box, new object[] { System.EventArgs.Empty });

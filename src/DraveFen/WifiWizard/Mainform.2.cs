@@ -471,7 +471,7 @@ namespace DraveFen.WifiWizard
 			}
 			else
 			{
-				bool flag3 = string.IsNullOrEmpty(Mainform.footerText);
+				bool flag3 = !string.IsNullOrEmpty(Mainform.footerText);
 				if (flag3)
 				{
 					this.ssidTextBox.Text = Mainform.footerText;

@@ -12,11 +12,8 @@ namespace DraveFen.WifiWizard
     /// </summary>
     public class Password : Form
     {
-        /// <summary>
-        /// Because this is static, every instance shares it, and the latest three-argument
-        /// constructor sets it for all of them.
-        /// </summary>
-        private static string password;
+        /// <summary>The expected password, set by the three-argument constructor.</summary>
+        private string password;
         private System.ComponentModel.IContainer Password_container;
         Label label2;
         Telerik.WinControls.UI.RadTextBox textBox1;
