@@ -62,7 +62,7 @@ namespace DraveFen.WifiWizard
                         // type check applies only without one.
                         if (keyOverride.Length > ConfigReader.GetInt(14776))
                         {
-                            if (StringEqualityHelper.AreEqual(item.Name, keyOverride))
+                            if (item.Name == keyOverride)
                             {
                                 break;
                             }

@@ -228,7 +228,7 @@ namespace DraveFen.WifiWizard
                     this.tipLabel.Text = ex.Message;
                 }
             }
-            if (written == ArrayCounter.Count(Mainform.Handles))
+            if (written == Mainform.Handles.Count(handle => handle != null))
             {
                 this.tipLabel.Text = string.Empty;
             }

@@ -485,7 +485,7 @@ namespace DraveFen.WifiWizard
 			Mainform.hideOnClose = (ConfigReader.GetInt(13208) != 0);
 			Mainform.isCountingDown = (ConfigReader.GetInt(13212) != 0);
 			Mainform.scanLevel = (byte)ConfigReader.GetInt(13216);
-			Mainform.profileNames = StringArrayFactory.Create(ConfigReader.GetInt(13220));
+			Mainform.profileNames = new string[ConfigReader.GetInt(13220)];
 			Mainform.Profiles = new List<ProtectedSettings>();
 			Mainform.LogEntries = new List<string>();
 			// Static reference to the current form. Creating another Mainform replaces it.
@@ -503,30 +503,30 @@ namespace DraveFen.WifiWizard
 			int num = ConfigReader.GetInt(13232);
 			// Every argument is tested against every switch, so when two arguments set the same
 			// field, the later one wins.
-			while (num < ArrayUtils.Length(switches))
+			while (num < switches.Length)
 			{
 				string text = switches[num];
-				if (StringEqualityHelper.AreEqual(text, StringTable.Get(11643)))
+				if (text == StringTable.Get(11643))
 				{
 					Mainform.RunMode = (LaunchMode)ConfigReader.GetInt(13236);
 				}
-				if (StringEqualityHelper.AreEqual(text, StringTable.Get(11660)))
+				if (text == StringTable.Get(11660))
 				{
 					Mainform.RunMode = (LaunchMode)ConfigReader.GetInt(13240);
 				}
-				if (StringEqualityHelper.AreEqual(text, StringTable.Get(11677)))
+				if (text == StringTable.Get(11677))
 				{
 					ApiClient.Mode = StringTable.Get(11686);
 				}
-				if (StringEqualityHelper.AreEqual(text, StringTable.Get(11771)))
+				if (text == StringTable.Get(11771))
 				{
 					ApiClient.Mode = StringTable.Get(11782);
 				}
-				if (StringEqualityHelper.AreEqual(text, StringTable.Get(11869)))
+				if (text == StringTable.Get(11869))
 				{
 					ApiClient.DebugEnabled = (ConfigReader.GetInt(13244) != 0);
 				}
-				if (StringEqualityHelper.AreEqual(text, StringTable.Get(11878)))
+				if (text == StringTable.Get(11878))
 				{
 					Mainform.isReportPending = (ConfigReader.GetInt(13248) != 0);
 				}
@@ -535,18 +535,18 @@ namespace DraveFen.WifiWizard
 					// Each prefixed-switch test takes a fixed-length Substring of the argument. An
 					// argument shorter than that length throws, and the empty catch skips the
 					// remaining prefix tests for that argument only; the loop then moves on.
-					if (StringEqualityHelper.AreEqual(text.Substring(ConfigReader.GetInt(13252), ConfigReader.GetInt(13256)), StringTable.Get(11891)))
+					if (text.Substring(ConfigReader.GetInt(13252), ConfigReader.GetInt(13256)) == StringTable.Get(11891))
 					{
 						// The value is the rest of the argument after its prefix. The start index
 						// and the amount taken off the length must agree, or Substring throws and
 						// the catch drops the value.
 						Mainform.ssidOverride = text.Substring(ConfigReader.GetInt(13260), text.Length - ConfigReader.GetInt(13264));
 					}
-					if (StringEqualityHelper.AreEqual(text.Substring(ConfigReader.GetInt(13268), ConfigReader.GetInt(13272)), StringTable.Get(11904)))
+					if (text.Substring(ConfigReader.GetInt(13268), ConfigReader.GetInt(13272)) == StringTable.Get(11904))
 					{
 						Mainform.passwordOverride = text.Substring(ConfigReader.GetInt(13276), text.Length - ConfigReader.GetInt(13280));
 					}
-					if (StringEqualityHelper.AreEqual(text.Substring(ConfigReader.GetInt(13284), ConfigReader.GetInt(13288)), StringTable.Get(11915)))
+					if (text.Substring(ConfigReader.GetInt(13284), ConfigReader.GetInt(13288)) == StringTable.Get(11915))
 					{
 						Mainform.keyOverride = text.Substring(ConfigReader.GetInt(13292), text.Length - ConfigReader.GetInt(13296));
 					}
@@ -587,7 +587,7 @@ namespace DraveFen.WifiWizard
 					bool success = ActionsTimer.Change(ConfigReader.GetInt(4140), ConfigReader.GetInt(4144));
 					Thread.Sleep(ConfigReader.GetInt(4148));
 					ActionsTimer.Dispose();
-					ActionsTimer = TimerDefaults.None;
+					ActionsTimer = null;
 				}
 				catch (Exception)
 				{
@@ -616,9 +616,9 @@ namespace DraveFen.WifiWizard
 			num = this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1356)));
 			num = this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1377)));
 			this.securityCombo.Items.Clear();
-			int num2 = this.securityCombo.Items.Add(StringJoiner.Join(StringTable.Get(1398), Mainform.LocalResources.GetString(StringTable.Get(1403))));
-			num2 = this.securityCombo.Items.Add(StringJoiner.Join(StringTable.Get(1422), Mainform.LocalResources.GetString(StringTable.Get(1403))));
-			num2 = this.securityCombo.Items.Add(StringJoiner.Join(StringTable.Get(1429), Mainform.LocalResources.GetString(StringTable.Get(1434))));
+			int num2 = this.securityCombo.Items.Add(StringTable.Get(1398) + Mainform.LocalResources.GetString(StringTable.Get(1403)));
+			num2 = this.securityCombo.Items.Add(StringTable.Get(1422) + Mainform.LocalResources.GetString(StringTable.Get(1403)));
+			num2 = this.securityCombo.Items.Add(StringTable.Get(1429) + Mainform.LocalResources.GetString(StringTable.Get(1434)));
 			Mainform.footerText = Mainform.LocalResources.GetString(StringTable.Get(1447));
 			// isReportPending may already be set by a command-line switch. On available platforms
 			// it is overwritten here, before it decides whether advancedRadio is visible.
@@ -670,7 +670,7 @@ namespace DraveFen.WifiWizard
 			Label label = this.versionInfoLabel;
 			// The version is appended to the label's existing text, so every run of this handler
 			// adds it again.
-			label.Text = StringJoiner.Join(label.Text, string.Format(StringTable.Get(1564), Assembly.GetExecutingAssembly().GetName().Version.ToString()));
+			label.Text = label.Text + string.Format(StringTable.Get(1564), Assembly.GetExecutingAssembly().GetName().Version.ToString());
 			this.versionInfoLabel.BringToFront();
 		}
 
@@ -790,7 +790,7 @@ namespace DraveFen.WifiWizard
 				// A null handle array and an empty one are treated the same, and Cancel is taken
 				// from configuration. Handles must exist and be verified before the mode-specific
 				// step can run.
-				if (Mainform.Handles == null || ArrayCounter.Count(Mainform.Handles) == 0)
+				if (Mainform.Handles == null || Mainform.Handles.Count(handle => handle != null) == 0)
 				{
 					e.Cancel = (ConfigReader.GetInt(4272) != 0);
 				}
@@ -860,7 +860,7 @@ namespace DraveFen.WifiWizard
 				Mainform.hasConcreteTypes = (ConfigReader.GetInt(4320) != 0);
 				DeviceInfo[] array = Mainform.DetectedTypes;
 				int num = ConfigReader.GetInt(4324);
-				while (num < ArrayLengthHelper.Length(array))
+				while (num < array.Length)
 				{
 					DeviceInfo f = array[num];
 					if (f != null)
@@ -891,7 +891,7 @@ namespace DraveFen.WifiWizard
 				Mainform.hasConcreteTypes = (ConfigReader.GetInt(4348) != 0);
 				DeviceInfo[] array2 = Mainform.DetectedTypes;
 				int num = ConfigReader.GetInt(4352);
-				while (num < ArrayLengthHelper.Length(array2))
+				while (num < array2.Length)
 				{
 					DeviceInfo f2 = array2[num];
 					if (f2 != null)
@@ -936,7 +936,7 @@ namespace DraveFen.WifiWizard
 				this.mismatchWarningLabel.Visible = (ConfigReader.GetInt(4396) != 0);
 				// The mismatch test comes before the text check, and ApplyNewPassword runs only
 				// when both pass.
-				if (NetworkMatcher.AreDifferent(this.newPasswordBox.Text, this.confirmPasswordBox.Text))
+				if (this.newPasswordBox.Text != this.confirmPasswordBox.Text)
 				{
 					this.mismatchLabel.Visible = (ConfigReader.GetInt(4400) != 0);
 					e.Cancel = (ConfigReader.GetInt(4404) != 0);

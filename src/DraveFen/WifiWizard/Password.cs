@@ -54,7 +54,7 @@ namespace DraveFen.WifiWizard
 
         private void radButton2_Click(object sender, EventArgs e)
         {
-            if (StringEqualityHelper.AreEqual(textBox2.Text, password))
+            if (textBox2.Text == password)
             {
                 DialogResult = (DialogResult)ConfigReader.GetInt(13392);
                 label2.Visible = ConfigReader.GetInt(13396) != 0;
