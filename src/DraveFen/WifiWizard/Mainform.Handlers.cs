@@ -420,7 +420,7 @@ namespace DraveFen.WifiWizard
 			this.Cursor = Cursors.WaitCursor;
 			// The task is not awaited, so the handler returns at once and any exception stays in
 			// the task.
-			Task task = this.login_checkLoginPage();
+			_ = this.login_checkLoginPage();
 		}
 
 		private void OpenManualLink(object sender, LinkLabelLinkClickedEventArgs e)
@@ -602,7 +602,7 @@ namespace DraveFen.WifiWizard
 				this.progressPictureBox.Visible = true;
 				while (this.adapterCombo.Items.Count < 2)
 				{
-					int num = this.adapterCombo.Items.Add("");
+					this.adapterCombo.Items.Add("");
 				}
 			}
 		}

@@ -473,7 +473,7 @@ namespace DraveFen.WifiWizard
 
 		private RadTextBoxControl finalBox;
 
-		public Mainform(string[] Switches)
+		public Mainform(string[] switches)
 		{
 			// The theme name is set before InitializeComponent so the controls take it on as they
 			// are created.
@@ -499,7 +499,6 @@ namespace DraveFen.WifiWizard
 			Mainform.isReportPending = (ConfigReader.GetInt(13228) != 0);
 			// This default API mode applies unless a switch below replaces it.
 			ApiClient.Mode = StringTable.Get(11564);
-			string[] switches = Switches;
 			int num = ConfigReader.GetInt(13232);
 			// Every argument is tested against every switch, so when two arguments set the same
 			// field, the later one wins.
@@ -572,7 +571,7 @@ namespace DraveFen.WifiWizard
 			this.wizard.SelectedPage = this.adapterPage;
 		}
 
-		private void HandleFormClosing(object cpsender, FormClosingEventArgs e)
+		private void HandleFormClosing(object sender, FormClosingEventArgs e)
 		{
 			// The form is hidden first so the window is gone during the pause before the timer is
 			// disposed.
@@ -584,7 +583,7 @@ namespace DraveFen.WifiWizard
 					// The timer is changed first, and the pause gives any callback already running
 					// time to finish. Dispose() without a wait handle does not wait for running
 					// callbacks. The catch lets closing continue if any of this throws.
-					bool success = ActionsTimer.Change(ConfigReader.GetInt(4140), ConfigReader.GetInt(4144));
+					ActionsTimer.Change(ConfigReader.GetInt(4140), ConfigReader.GetInt(4144));
 					Thread.Sleep(ConfigReader.GetInt(4148));
 					ActionsTimer.Dispose();
 					ActionsTimer = null;
@@ -595,7 +594,7 @@ namespace DraveFen.WifiWizard
 			}
 		}
 
-		private void InitializeControls(object cpsender, EventArgs e)
+		private void InitializeControls(object sender, EventArgs e)
 		{
 			PageHeader pageHeader = new PageHeader();
 			pageHeader.Dock = (DockStyle)ConfigReader.GetInt(4152);
@@ -603,7 +602,7 @@ namespace DraveFen.WifiWizard
 			// multiplication comes before the division so integer rounding happens only once; for
 			// example, a height of 60 with factors 3 and 2 gives 90.
 			pageHeader.Size = new Size(this.wizard.PageHeaderElement.Size.Width, this.wizard.PageHeaderElement.Size.Height * ConfigReader.GetInt(4156) / ConfigReader.GetInt(4160));
-			int index = this.wizard.PageHeaderElement.Children.Add(new RadHostItem(pageHeader));
+			this.wizard.PageHeaderElement.Children.Add(new RadHostItem(pageHeader));
 			// ConfigureToolTips and the navigation handlers all read LocalResources, so they
 			// depend on this line having run.
 			Mainform.LocalResources = new ResourceManager(StringTable.Get(1276), Assembly.GetExecutingAssembly());
@@ -611,14 +610,14 @@ namespace DraveFen.WifiWizard
 			// Both combos are cleared before filling so repeated runs do not add duplicates. An
 			// item's index follows the order it is added in.
 			this.languageCombo.Items.Clear();
-			int num = this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1312)));
-			num = this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1335)));
-			num = this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1356)));
-			num = this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1377)));
+			this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1312)));
+			this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1335)));
+			this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1356)));
+			this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1377)));
 			this.securityCombo.Items.Clear();
-			int num2 = this.securityCombo.Items.Add(StringTable.Get(1398) + Mainform.LocalResources.GetString(StringTable.Get(1403)));
-			num2 = this.securityCombo.Items.Add(StringTable.Get(1422) + Mainform.LocalResources.GetString(StringTable.Get(1403)));
-			num2 = this.securityCombo.Items.Add(StringTable.Get(1429) + Mainform.LocalResources.GetString(StringTable.Get(1434)));
+			this.securityCombo.Items.Add(StringTable.Get(1398) + Mainform.LocalResources.GetString(StringTable.Get(1403)));
+			this.securityCombo.Items.Add(StringTable.Get(1422) + Mainform.LocalResources.GetString(StringTable.Get(1403)));
+			this.securityCombo.Items.Add(StringTable.Get(1429) + Mainform.LocalResources.GetString(StringTable.Get(1434)));
 			Mainform.footerText = Mainform.LocalResources.GetString(StringTable.Get(1447));
 			// isReportPending may already be set by a command-line switch. On available platforms
 			// it is overwritten here, before it decides whether advancedRadio is visible.
@@ -642,7 +641,7 @@ namespace DraveFen.WifiWizard
 			UsageReporter.Report(StringTable.Get(1500), version, StringTable.Get(1531));
 		}
 
-		private void OnWizardStart(object cpsender, EventArgs e)
+		private void OnWizardStart(object sender, EventArgs e)
 		{
 			// This starts the periodic timer built on the callback from the constructor. Its due
 			// time and period both come from configuration.
@@ -667,10 +666,9 @@ namespace DraveFen.WifiWizard
 			{
 				this.noDeviceLabel.Visible = (ConfigReader.GetInt(4216) != 0);
 			}
-			Label label = this.versionInfoLabel;
 			// The version is appended to the label's existing text, so every run of this handler
 			// adds it again.
-			label.Text = label.Text + string.Format(StringTable.Get(1564), Assembly.GetExecutingAssembly().GetName().Version.ToString());
+			this.versionInfoLabel.Text += string.Format(StringTable.Get(1564), Assembly.GetExecutingAssembly().GetName().Version.ToString());
 			this.versionInfoLabel.BringToFront();
 		}
 
@@ -687,7 +685,7 @@ namespace DraveFen.WifiWizard
 			this.hintProvider.SetToolTip(this.ethernetRadio, Mainform.LocalResources.GetString(StringTable.Get(1716)).Replace(StringTable.Get(1600), Environment.NewLine));
 		}
 
-		private void HandleCancelClick(object cpsender, EventArgs e)
+		private void HandleCancelClick(object sender, EventArgs e)
 		{
 			// Close still runs after Hide, so the closing logic runs either way.
 			if (Mainform.hideOnClose)
@@ -697,7 +695,7 @@ namespace DraveFen.WifiWizard
 			this.Close();
 		}
 
-		private void OpenHelpLink(object cpsender, EventArgs e)
+		private void OpenHelpLink(object sender, EventArgs e)
 		{
 			try
 			{
@@ -708,11 +706,11 @@ namespace DraveFen.WifiWizard
 			}
 			catch (Exception)
 			{
-				Process process = Process.Start(StringTable.Get(1739), AppConstants.HelpUrl);
+				Process.Start(StringTable.Get(1739), AppConstants.HelpUrl);
 			}
 		}
 
-		private void HandleHelpRequest(object cpsender, HelpEventArgs hlpevent)
+		private void HandleHelpRequest(object sender, HelpEventArgs hlpevent)
 		{
 			try
 			{
@@ -720,11 +718,11 @@ namespace DraveFen.WifiWizard
 			}
 			catch (Exception)
 			{
-				Process process = Process.Start(StringTable.Get(1739), AppConstants.HelpUrl);
+				Process.Start(StringTable.Get(1739), AppConstants.HelpUrl);
 			}
 		}
 
-		private void HandleBeforeNext(object cpsender, WizardCancelEventArgs e)
+		private void HandleBeforeNext(object sender, WizardCancelEventArgs e)
 		{
 			// When navigation is refused, the settings are reloaded and the wizard jumps to the
 			// adapter page. The null check on e covers only this branch.
@@ -778,7 +776,7 @@ namespace DraveFen.WifiWizard
 				this.Cursor = Cursors.WaitCursor;
 				// The sign-in task is not awaited. The handler returns right away with the wait
 				// cursor still showing, and any exception from the task is not observed here.
-				Task task = this.login_checkLoginPage();
+				_ = this.login_checkLoginPage();
 			}
 			else if (this.wizard.SelectedPage == this.errorPage)
 			{
@@ -870,8 +868,7 @@ namespace DraveFen.WifiWizard
 							Mainform.hasConcreteTypes = (ConfigReader.GetInt(4328) != 0);
 						}
 					}
-					int num2 = ConfigReader.GetInt(4332);
-					num += num2;
+					num += ConfigReader.GetInt(4332);
 				}
 				if (Mainform.hasConcreteTypes)
 				{
@@ -901,8 +898,7 @@ namespace DraveFen.WifiWizard
 							Mainform.hasConcreteTypes = (ConfigReader.GetInt(4356) != 0);
 						}
 					}
-					int num2 = ConfigReader.GetInt(4360);
-					num += num2;
+					num += ConfigReader.GetInt(4360);
 				}
 				// When the check fails, the box is reset to a fixed string and the handler returns
 				// before UpdatePasswordPage or any page jump.
@@ -962,7 +958,7 @@ namespace DraveFen.WifiWizard
 			}
 		}
 
-		private void HandleBeforeBack(object cpsender, WizardCancelEventArgs e)
+		private void HandleBeforeBack(object sender, WizardCancelEventArgs e)
 		{
 			if (!this.CanNavigate())
 			{
@@ -1036,7 +1032,7 @@ namespace DraveFen.WifiWizard
 			}
 		}
 
-		private void HandleExitClick(object cpsender, EventArgs e)
+		private void HandleExitClick(object sender, EventArgs e)
 		{
 			this.Close();
 		}
