@@ -25,8 +25,8 @@ namespace DraveFen.WifiWizard.Tests
             form = OpenOnDevices("advancedRadio");
             Next(form);
             Assert.Equal("applyPage", PageName(form));
-            Get<ComboBox>(form, "adapterCombo").Text = "Office";
-            Get<RadTextBoxControl>(form, "locationBox").Text = "office-pass";
+            Get<ComboBox>(form, "networkCombo").Text = "Office";
+            Get<RadTextBoxControl>(form, "passphraseBox").Text = "office-pass";
             foreach (string page in new[] { "verifyPage", "interfacePage", "networkPage" })
             {
                 Next(form);
@@ -38,11 +38,11 @@ namespace DraveFen.WifiWizard.Tests
 
             form = Open();
             ChooseMode(form, "wifiRadio");
-            Assert.Equal("introPage", PageName(form));
+            Assert.Equal("signInPage", PageName(form));
             Back(form);
             Assert.Equal("adapterPage", PageName(form));
             Back(form);
-            Assert.Equal("introPage", PageName(form));
+            Assert.Equal("signInPage", PageName(form));
             Close(form);
         }
 
@@ -124,7 +124,7 @@ namespace DraveFen.WifiWizard.Tests
             Devices(Device("DF-2", isInterface: true), Device("DF-3", isInterface: true));
             Mainform form = OpenOnDevices("advancedRadio");
             Next(form);
-            Get<ComboBox>(form, "adapterCombo").Text = "Office";
+            Get<ComboBox>(form, "networkCombo").Text = "Office";
             Next(form);
             Next(form);
             Next(form);

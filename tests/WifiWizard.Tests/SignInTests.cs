@@ -14,12 +14,12 @@ namespace DraveFen.WifiWizard.Tests
             Devices(Device("DF-1"));
             Mainform form = Open(args);
             ChooseMode(form, "wifiRadio");
-            Assert.Equal("introPage", PageName(form));
-            Get<RadTextBoxControl>(form, "ssidOverrideBox").Text = email;
-            Get<RadTextBoxControl>(form, "logFileBox").Text = password;
-            Get<Label>(form, "countryLabel").Text = "pending";
+            Assert.Equal("signInPage", PageName(form));
+            Get<RadTextBoxControl>(form, "emailBox").Text = email;
+            Get<RadTextBoxControl>(form, "signInPasswordBox").Text = password;
+            Get<Label>(form, "signInMessageLabel").Text = "pending";
             Next(form);
-            Pump(() => form.Cursor == Cursors.Default && Get<Label>(form, "countryLabel").Text != "pending");
+            Pump(() => form.Cursor == Cursors.Default && Get<Label>(form, "signInMessageLabel").Text != "pending");
             return form;
         }
 
@@ -31,8 +31,8 @@ namespace DraveFen.WifiWizard.Tests
         public void RefusedSignInShowsItsMessageAndStays(string email, string password, string message)
         {
             Mainform form = SignIn(email, password);
-            Assert.Equal(message, Get<Label>(form, "countryLabel").Text);
-            Assert.Equal("introPage", PageName(form));
+            Assert.Equal(message, Get<Label>(form, "signInMessageLabel").Text);
+            Assert.Equal("signInPage", PageName(form));
             Assert.Null(ApiClient.ActiveProfile);
             Close(form);
         }
@@ -41,8 +41,8 @@ namespace DraveFen.WifiWizard.Tests
         public void UnreachableServiceShowsItsMessage()
         {
             Mainform form = SignIn("solo@example.com", "secret1", "S11771");
-            Assert.Equal("S13080", Get<Label>(form, "countryLabel").Text);
-            Assert.Equal("introPage", PageName(form));
+            Assert.Equal("S13080", Get<Label>(form, "signInMessageLabel").Text);
+            Assert.Equal("signInPage", PageName(form));
             Close(form);
         }
 
@@ -59,8 +59,8 @@ namespace DraveFen.WifiWizard.Tests
         public void SeveralTeamsArePickedOnTheTeamPage()
         {
             Mainform form = SignIn("multi@example.com", "secret3");
-            Assert.Equal("errorPage", PageName(form));
-            ComboBox teams = Get<ComboBox>(form, "regionCombo");
+            Assert.Equal("teamPage", PageName(form));
+            ComboBox teams = Get<ComboBox>(form, "teamCombo");
             Assert.Equal(new[] { "North", "South", "West" }, teams.Items.Cast<string>());
             Assert.Equal("South", ApiClient.SelectedTeam.Name);
             teams.SelectedIndex = 2;

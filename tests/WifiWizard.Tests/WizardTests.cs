@@ -19,9 +19,9 @@ namespace DraveFen.WifiWizard.Tests
             Assert.Equal("S11686", ApiClient.Mode);
             Assert.True(ApiClient.DebugEnabled);
             Assert.True(Get<RadRadioButton>(form, "advancedRadio").Visible);
-            Assert.Equal("me@example.com", Get<RadTextBoxControl>(form, "ssidOverrideBox").Text);
-            Assert.Equal("pw1234", Get<RadTextBoxControl>(form, "logFileBox").Text);
-            Assert.Equal("South", Get<string>(form, "keyOverride"));
+            Assert.Equal("me@example.com", Get<RadTextBoxControl>(form, "emailBox").Text);
+            Assert.Equal("pw1234", Get<RadTextBoxControl>(form, "signInPasswordBox").Text);
+            Assert.Equal("South", Get<string>(form, "teamOverride"));
             Assert.Equal("S01470", Wizard(form).NextButton.Text);
             Assert.Equal("S01485", Wizard(form).CancelButton.Text);
             Assert.EndsWith("S01564", Get<Label>(form, "versionInfoLabel").Text);

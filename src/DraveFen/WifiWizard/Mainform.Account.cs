@@ -24,14 +24,14 @@ namespace DraveFen.WifiWizard
         /// </summary>
         private async Task login_checkLoginPage()
         {
-            countryLabel.Text = "";
+            signInMessageLabel.Text = "";
             var cond = ConfigReader.GetInt(14740) != 0;
             // Cleared first so a failed attempt, or input that is too short, never leaves the
             // profile or team from an earlier sign-in in place.
             ApiClient.ActiveProfile = null;
             ApiClient.SelectedTeam = null;
 
-            if (ssidOverrideBox.Text.Length > ConfigReader.GetInt(14744) && logFileBox.Text.Length > ConfigReader.GetInt(14748))
+            if (emailBox.Text.Length > ConfigReader.GetInt(14744) && signInPasswordBox.Text.Length > ConfigReader.GetInt(14748))
             {
                 // Button visibility is changed here only when no report is pending.
                 if (!isReportPending)
@@ -41,7 +41,7 @@ namespace DraveFen.WifiWizard
 
                 }
 
-                cond = await ApiClient.LoginAsync(new ApiClient.LoginRequest { Email = ssidOverrideBox.Text, Password = logFileBox.Text, RememberMe = ConfigReader.GetInt(14760) != 0 });
+                cond = await ApiClient.LoginAsync(new ApiClient.LoginRequest { Email = emailBox.Text, Password = signInPasswordBox.Text, RememberMe = ConfigReader.GetInt(14760) != 0 });
 
                 // A sign-in that returns no profile or no team list has its result replaced by the
                 // configured value.
@@ -60,9 +60,9 @@ namespace DraveFen.WifiWizard
                         ApiClient.SelectedTeam = item;
                         // A long enough name override takes over matching entirely; the account
                         // type check applies only without one.
-                        if (keyOverride.Length > ConfigReader.GetInt(14776))
+                        if (teamOverride.Length > ConfigReader.GetInt(14776))
                         {
-                            if (item.Name == keyOverride)
+                            if (item.Name == teamOverride)
                             {
                                 break;
                             }
@@ -76,46 +76,46 @@ namespace DraveFen.WifiWizard
                     }
                     Cursor = Cursors.Default;
                     // Team count alone picks the next page: a count equal to the configured value
-                    // goes to adapterPage, any other count to errorPage.
-                    debugMode = ApiClient.ActiveProfile.Teams.Count == ConfigReader.GetInt(14788);
-                    if (debugMode)
+                    // goes to adapterPage, any other count to teamPage.
+                    hasOneTeam = ApiClient.ActiveProfile.Teams.Count == ConfigReader.GetInt(14788);
+                    if (hasOneTeam)
                     {
                         wizard.SelectedPage = adapterPage;
                     }
                     else
                     {
-                        wizard.SelectedPage = errorPage;
+                        wizard.SelectedPage = teamPage;
                     }
                 }
                 else
                 {
                     if ((int)ApiClient.LoginResult == ConfigReader.GetInt(14792))
                     {
-                        countryLabel.Text = LocalResources.GetString(StringTable.Get(13051));
+                        signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13051));
                     }
                     else if ((int)ApiClient.LoginResult == 0)
                     {
-                        countryLabel.Text = LocalResources.GetString(StringTable.Get(13080));
+                        signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13080));
                     }
                     else if ((int)ApiClient.LoginResult == ConfigReader.GetInt(14796))
                     {
-                        countryLabel.Text = LocalResources.GetString(StringTable.Get(13447));
+                        signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13447));
                     }
                     else
                     {
                         // Results with no mapping put the enum's formatted value into the
                         // template's placeholder.
-                        countryLabel.Text = LocalResources.GetString(StringTable.Get(13018)).Replace(StringTable.Get(14697), ((Enum)ApiClient.LoginResult).ToString(StringTable.Get(14702)));
+                        signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13018)).Replace(StringTable.Get(14697), ((Enum)ApiClient.LoginResult).ToString(StringTable.Get(14702)));
                     }
                 }
             }
-            else if (ssidOverrideBox.Text.Length < ConfigReader.GetInt(14800))
+            else if (emailBox.Text.Length < ConfigReader.GetInt(14800))
             {
-                countryLabel.Text = LocalResources.GetString(StringTable.Get(13274));
+                signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13274));
             }
             else
             {
-                countryLabel.Text = LocalResources.GetString(StringTable.Get(13299));
+                signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13299));
             }
             // Buttons and cursor are restored on every path that completes, including failed
             // sign-ins.

@@ -16,8 +16,8 @@ namespace DraveFen.WifiWizard
             this.wizard = new RadWizard { Dock = DockStyle.Fill };
             this.welcomePage = new WizardWelcomePage();
             this.modeSelectionPage = new WizardPage();
-            this.introPage = new WizardPage();
-            this.errorPage = new WizardPage();
+            this.signInPage = new WizardPage();
+            this.teamPage = new WizardPage();
             this.adapterPage = new WizardPage();
             this.applyPage = new WizardPage();
             this.verifyPage = new WizardPage();
@@ -28,7 +28,7 @@ namespace DraveFen.WifiWizard
             this.connectPage = new WizardPage();
             this.finalPage = new WizardPage();
             this.finishPage = new WizardCompletionPage();
-            this.wizard.Pages.AddRange(new WizardPage[] { this.welcomePage, this.modeSelectionPage, this.introPage, this.errorPage, this.adapterPage, this.applyPage, this.verifyPage, this.interfacePage, this.passwordPage, this.scanPage, this.networkPage, this.connectPage, this.finalPage, this.finishPage });
+            this.wizard.Pages.AddRange(new WizardPage[] { this.welcomePage, this.modeSelectionPage, this.signInPage, this.teamPage, this.adapterPage, this.applyPage, this.verifyPage, this.interfacePage, this.passwordPage, this.scanPage, this.networkPage, this.connectPage, this.finalPage, this.finishPage });
 
             // welcomePage
             this.versionInfoLabel = new Label { AutoSize = true };
@@ -44,20 +44,20 @@ namespace DraveFen.WifiWizard
             this.advancedRadio = new RadRadioButton { AutoSize = true, Text = "Advanced" };
             StackLayout.Stack(this.modeSelectionPage.ContentArea, 20, this.wifiRadio, this.ethernetRadio, this.advancedRadio);
 
-            // introPage
-            this.ssidOverrideBox = new RadTextBoxControl { Width = 260 };
-            this.logFileBox = new RadTextBoxControl { Width = 260, PasswordChar = '*' };
-            this.helpButton = new Button { AutoSize = true, Text = "OK" };
-            this.countryLabel = new Label { AutoSize = true, ForeColor = Color.FromArgb(218, 0, 0) };
+            // signInPage
+            this.emailBox = new RadTextBoxControl { Width = 260 };
+            this.signInPasswordBox = new RadTextBoxControl { Width = 260, PasswordChar = '*' };
+            this.signInButton = new Button { AutoSize = true, Text = "OK" };
+            this.signInMessageLabel = new Label { AutoSize = true, ForeColor = Color.FromArgb(218, 0, 0) };
             this.helpLink = new LinkLabel { AutoSize = true, Text = AppConstants.DownloadUrl };
-            this.helpButton.Click += this.OnStartClick;
+            this.signInButton.Click += this.OnStartClick;
             this.helpLink.LinkClicked += this.OpenHelpLink;
-            StackLayout.Stack(this.introPage.ContentArea, 20, this.ssidOverrideBox, this.logFileBox, this.helpButton, this.countryLabel, this.helpLink);
+            StackLayout.Stack(this.signInPage.ContentArea, 20, this.emailBox, this.signInPasswordBox, this.signInButton, this.signInMessageLabel, this.helpLink);
 
-            // errorPage
-            this.regionCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
-            this.regionCombo.SelectedIndexChanged += this.OnTeamChanged;
-            StackLayout.Stack(this.errorPage.ContentArea, 20, this.regionCombo);
+            // teamPage
+            this.teamCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
+            this.teamCombo.SelectedIndexChanged += this.OnTeamChanged;
+            StackLayout.Stack(this.teamPage.ContentArea, 20, this.teamCombo);
 
             // adapterPage
             this.noDeviceLabel = new Label { AutoSize = true, Visible = false };
@@ -67,15 +67,15 @@ namespace DraveFen.WifiWizard
             StackLayout.Stack(this.adapterPage.ContentArea, 20, this.supportLink, this.noDeviceLabel, this.adapterNameLabel);
 
             // applyPage
-            this.adapterCombo = new ComboBox { Width = 260 };
+            this.networkCombo = new ComboBox { Width = 260 };
             this.progressPictureBox = new PictureBox { Image = AppResources.LoadingImage, Size = new Size(32, 32), Visible = false };
-            this.locationBox = new RadTextBoxControl { Width = 260, PasswordChar = '*', Text = AppConstants.PassphraseHint };
-            this.locationIcon = new PictureBox { Image = AppResources.RevealPass, Size = new Size(16, 16) };
+            this.passphraseBox = new RadTextBoxControl { Width = 260, PasswordChar = '*', Text = AppConstants.PassphraseHint };
+            this.revealPassphraseIcon = new PictureBox { Image = AppResources.RevealPass, Size = new Size(16, 16) };
             this.statusLabel2 = new Label { AutoSize = true, Text = "!", ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
             this.statusDetailLabel = new Label { AutoSize = true, Text = "!", ForeColor = Color.FromArgb(218, 0, 0), Visible = false };
             this.enableTxPowerCheckBox = new RadCheckBox { AutoSize = true, Text = "TX power" };
-            this.languageLabel = new Label { AutoSize = true, Visible = false };
-            this.languageCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
+            this.txPowerLabel = new Label { AutoSize = true, Visible = false };
+            this.txPowerCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
             this.advancedOptionsCheckBox = new RadCheckBox { AutoSize = true, Text = "Advanced", Visible = false };
             this.securityCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
             this.keyLabel = new Label { AutoSize = true, Visible = false };
@@ -98,17 +98,17 @@ namespace DraveFen.WifiWizard
             this.proxyBox = NewOptionBox();
             this.proxyPortBox = NewOptionBox();
             this.timeoutBox = NewOptionBox();
-            this.adapterCombo.DropDown += this.OnNetworkDropDown;
-            this.adapterCombo.DropDownClosed += this.OnNetworkLeave;
-            this.adapterCombo.TextChanged += this.OnNetworkTextChanged;
-            this.adapterCombo.SelectedIndexChanged += this.OnNetworkSelected;
-            this.locationBox.Enter += this.OnPassphraseEnter;
-            this.locationBox.MouseUp += this.OnPassphraseMouseUp;
-            this.locationIcon.Click += this.OnTogglePasswordMask;
+            this.networkCombo.DropDown += this.OnNetworkDropDown;
+            this.networkCombo.DropDownClosed += this.OnNetworkLeave;
+            this.networkCombo.TextChanged += this.OnNetworkTextChanged;
+            this.networkCombo.SelectedIndexChanged += this.OnNetworkSelected;
+            this.passphraseBox.Enter += this.OnPassphraseEnter;
+            this.passphraseBox.MouseUp += this.OnPassphraseMouseUp;
+            this.revealPassphraseIcon.Click += this.OnTogglePasswordMask;
             this.enableTxPowerCheckBox.ToggleStateChanged += this.OnTxPowerToggled;
             this.advancedOptionsCheckBox.ToggleStateChanged += this.UpdateKeyVisibility;
             this.optionsScroller = new RadScrollablePanel { Dock = DockStyle.Fill };
-            StackLayout.Stack(this.optionsScroller, 10, this.adapterCombo, this.statusLabel2, this.locationBox, this.locationIcon, this.statusDetailLabel, this.progressPictureBox, this.securityCombo, this.enableTxPowerCheckBox, this.languageLabel, this.languageCombo, this.advancedOptionsCheckBox, this.ssidBox, this.passwordBox, this.keyLabel, this.keyBox, this.hostBox, this.portBox, this.userLabel, this.userBox, this.domainBox, this.realmBox, this.identityBox, this.certificateBox, this.anonymousLabel, this.anonymousBox, this.confirmBox, this.altSsidBox, this.proxyLabel, this.proxyBox, this.proxyPortBox, this.timeoutBox);
+            StackLayout.Stack(this.optionsScroller, 10, this.networkCombo, this.statusLabel2, this.passphraseBox, this.revealPassphraseIcon, this.statusDetailLabel, this.progressPictureBox, this.securityCombo, this.enableTxPowerCheckBox, this.txPowerLabel, this.txPowerCombo, this.advancedOptionsCheckBox, this.ssidBox, this.passwordBox, this.keyLabel, this.keyBox, this.hostBox, this.portBox, this.userLabel, this.userBox, this.domainBox, this.realmBox, this.identityBox, this.certificateBox, this.anonymousLabel, this.anonymousBox, this.confirmBox, this.altSsidBox, this.proxyLabel, this.proxyBox, this.proxyPortBox, this.timeoutBox);
             this.applyPage.ContentArea.Controls.Add(this.optionsScroller);
 
             // passwordPage

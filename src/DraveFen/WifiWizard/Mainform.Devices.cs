@@ -13,7 +13,7 @@ namespace DraveFen.WifiWizard
 
     public partial class Mainform
     {
-        /// <summary>TX power written for each languageCombo entry, the reverse of ApplyDevicePower.</summary>
+        /// <summary>TX power written for each txPowerCombo entry, the reverse of ApplyDevicePower.</summary>
         private static readonly int[] TxPowerLevels = { 120, 40, 20, 10 };
 
         private void OnSelectedPageChanged(object sender, EventArgs e)
@@ -23,13 +23,13 @@ namespace DraveFen.WifiWizard
             {
                 this.RefreshDevices();
             }
-            else if (this.wizard.SelectedPage == this.errorPage)
+            else if (this.wizard.SelectedPage == this.teamPage)
             {
                 // Filling the combo must not change SelectedTeam, so OnTeamChanged is locked out.
                 Mainform.isLocked = true;
-                this.regionCombo.Items.Clear();
-                this.regionCombo.Items.AddRange(this.GetTeamNames().ToArray());
-                this.regionCombo.SelectedItem = ApiClient.SelectedTeam == null ? null : ApiClient.SelectedTeam.Name;
+                this.teamCombo.Items.Clear();
+                this.teamCombo.Items.AddRange(this.GetTeamNames().ToArray());
+                this.teamCombo.SelectedItem = ApiClient.SelectedTeam == null ? null : ApiClient.SelectedTeam.Name;
                 Mainform.isLocked = false;
             }
             else if (this.wizard.SelectedPage == this.applyPage)
@@ -102,7 +102,7 @@ namespace DraveFen.WifiWizard
         private void UpdateSummary()
         {
             StringBuilder text = new StringBuilder();
-            text.AppendLine(this.adapterCombo.Text == Mainform.placeholderText ? string.Empty : this.adapterCombo.Text);
+            text.AppendLine(this.networkCombo.Text == Mainform.placeholderText ? string.Empty : this.networkCombo.Text);
             foreach (DeviceInfo device in Mainform.DetectedTypes ?? new DeviceInfo[0])
             {
                 text.AppendLine(string.Join("  ", device.SerialNumber, device.Description, device.Result, ReadText(device.Memory, device.WIFI_SSID)));
@@ -124,11 +124,11 @@ namespace DraveFen.WifiWizard
                     Mainform.Profiles.Add(new ProtectedSettings { hostName = ssid, userName = ReadText(device.Memory, device.WIFI_PASSPHRASE) });
                 }
             }
-            this.adapterCombo.Items.Clear();
-            this.adapterCombo.Items.Add(Mainform.placeholderText);
-            this.adapterCombo.Items.AddRange(Mainform.Profiles.Select(p => p.hostName).ToArray());
-            this.adapterCombo.Items.AddRange(Mainform.SavedProfiles.Select(p => p.hostName).Where(name => !this.adapterCombo.Items.Contains(name)).ToArray());
-            this.adapterCombo.SelectedIndex = 0;
+            this.networkCombo.Items.Clear();
+            this.networkCombo.Items.Add(Mainform.placeholderText);
+            this.networkCombo.Items.AddRange(Mainform.Profiles.Select(p => p.hostName).ToArray());
+            this.networkCombo.Items.AddRange(Mainform.SavedProfiles.Select(p => p.hostName).Where(name => !this.networkCombo.Items.Contains(name)).ToArray());
+            this.networkCombo.SelectedIndex = 0;
             Mainform.isTeamListReady = true;
         }
 
@@ -150,9 +150,9 @@ namespace DraveFen.WifiWizard
             {
                 foreach (string name in found.Distinct())
                 {
-                    if (!Mainform.instance.adapterCombo.Items.Contains(name))
+                    if (!Mainform.instance.networkCombo.Items.Contains(name))
                     {
-                        Mainform.instance.adapterCombo.Items.Add(name);
+                        Mainform.instance.networkCombo.Items.Add(name);
                     }
                 }
             }));
@@ -161,11 +161,11 @@ namespace DraveFen.WifiWizard
         /// <summary>0 for valid settings, 1 without a network name, 2 for a box with a bad value.</summary>
         private byte ValidateSettings()
         {
-            if (this.adapterCombo.Text.Length == 0 || this.adapterCombo.Text == Mainform.placeholderText)
+            if (this.networkCombo.Text.Length == 0 || this.networkCombo.Text == Mainform.placeholderText)
             {
                 return 1;
             }
-            bool valid = this.ValidateAsciiText(this.locationBox);
+            bool valid = this.ValidateAsciiText(this.passphraseBox);
             if (this.enableTxPowerCheckBox.Checked && !this.advancedOptionsCheckBox.Checked)
             {
                 valid &= this.ValidateHexText(this.keyBox);
@@ -185,9 +185,9 @@ namespace DraveFen.WifiWizard
         private void PreparePasswordPage()
         {
             DraveFenHandle first = Mainform.Handles.FirstOrDefault(handle => handle != null);
-            Mainform.lastError = first == null ? string.Empty : first.Password;
-            this.pskHintLabel.Text = Mainform.footerText;
-            this.passwordLabel.Text = Mainform.lastError;
+            Mainform.devicePassword = first == null ? string.Empty : first.Password;
+            this.pskHintLabel.Text = Mainform.deviceSsid;
+            this.passwordLabel.Text = Mainform.devicePassword;
             this.autoRadio.Checked = true;
             this.manualEntryRadio.CheckState = CheckState.Indeterminate;
             this.OnManualEntryChanged(this.manualEntryRadio, null);
@@ -196,8 +196,8 @@ namespace DraveFen.WifiWizard
         /// <summary>Keeps what the page holds; wepLabel tells when only interfaces are connected.</summary>
         private void UpdatePasswordPage(bool hasConcreteTypes)
         {
-            Mainform.footerText = this.ssidTextBox.Text;
-            Mainform.lastError = this.passwordTextBox.Text;
+            Mainform.deviceSsid = this.ssidTextBox.Text;
+            Mainform.devicePassword = this.passwordTextBox.Text;
             this.wepLabel.Visible = !hasConcreteTypes;
         }
 
@@ -256,14 +256,14 @@ namespace DraveFen.WifiWizard
                     ssid = this.ssidTextBox.Text;
                     passphrase = this.passwordTextBox.Text;
                 }
-                else if (this.adapterCombo.Text != Mainform.placeholderText)
+                else if (this.networkCombo.Text != Mainform.placeholderText)
                 {
-                    ssid = this.adapterCombo.Text;
-                    passphrase = this.locationBox.Text;
+                    ssid = this.networkCombo.Text;
+                    passphrase = this.passphraseBox.Text;
                 }
-                if (this.enableTxPowerCheckBox.Checked && this.languageCombo.SelectedIndex >= 0)
+                if (this.enableTxPowerCheckBox.Checked && this.txPowerCombo.SelectedIndex >= 0)
                 {
-                    power = TxPowerLevels[this.languageCombo.SelectedIndex];
+                    power = TxPowerLevels[this.txPowerCombo.SelectedIndex];
                 }
             }));
             for (int i = 0; i < Mainform.Handles.Length; i++)

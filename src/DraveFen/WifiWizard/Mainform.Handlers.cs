@@ -457,7 +457,7 @@ namespace DraveFen.WifiWizard
 			bool flag = this.manualEntryRadio.CheckState == CheckState.Indeterminate;
 			if (flag)
 			{
-				bool flag2 = string.IsNullOrEmpty(Mainform.footerText);
+				bool flag2 = string.IsNullOrEmpty(Mainform.deviceSsid);
 				if (flag2)
 				{
 					this.ssidTextBox.Text = "";
@@ -465,17 +465,17 @@ namespace DraveFen.WifiWizard
 				}
 				else
 				{
-					this.ssidTextBox.Text = Mainform.footerText;
-					this.passwordTextBox.Text = Mainform.lastError;
+					this.ssidTextBox.Text = Mainform.deviceSsid;
+					this.passwordTextBox.Text = Mainform.devicePassword;
 				}
 			}
 			else
 			{
-				bool flag3 = !string.IsNullOrEmpty(Mainform.footerText);
+				bool flag3 = !string.IsNullOrEmpty(Mainform.deviceSsid);
 				if (flag3)
 				{
-					this.ssidTextBox.Text = Mainform.footerText;
-					this.passwordTextBox.Text = Mainform.lastError;
+					this.ssidTextBox.Text = Mainform.deviceSsid;
+					this.passwordTextBox.Text = Mainform.devicePassword;
 				}
 				else
 				{
@@ -495,8 +495,8 @@ namespace DraveFen.WifiWizard
 
 		private void OnPassphraseEnter(object sender, EventArgs e)
 		{
-			this.locationBox.SelectionStart = 0;
-			this.locationBox.SelectionLength = this.locationBox.Text.Length;
+			this.passphraseBox.SelectionStart = 0;
+			this.passphraseBox.SelectionLength = this.passphraseBox.Text.Length;
 		}
 
 		/// <summary>
@@ -504,8 +504,8 @@ namespace DraveFen.WifiWizard
 		/// </summary>
 		private void OnPassphraseMouseUp(object sender, MouseEventArgs e)
 		{
-			this.locationBox.SelectionStart = 0;
-			this.locationBox.SelectionLength = this.locationBox.Text.Length;
+			this.passphraseBox.SelectionStart = 0;
+			this.passphraseBox.SelectionLength = this.passphraseBox.Text.Length;
 		}
 
 		private void OpenHelpLink(object sender, LinkLabelLinkClickedEventArgs e)
@@ -524,17 +524,17 @@ namespace DraveFen.WifiWizard
 		{
 			// Clearing and restoring the text makes the control redraw with the new PasswordChar.
 			// The saved copy keeps the value.
-			string text = this.locationBox.Text;
-			if (this.locationBox.PasswordChar == '*')
+			string text = this.passphraseBox.Text;
+			if (this.passphraseBox.PasswordChar == '*')
 			{
-				this.locationBox.PasswordChar = '\0';
+				this.passphraseBox.PasswordChar = '\0';
 			}
 			else
 			{
-				this.locationBox.PasswordChar = '*';
+				this.passphraseBox.PasswordChar = '*';
 			}
-			this.locationBox.Text = "";
-			this.locationBox.Text = text;
+			this.passphraseBox.Text = "";
+			this.passphraseBox.Text = text;
 		}
 
 		/// <summary>
@@ -561,8 +561,8 @@ namespace DraveFen.WifiWizard
 				this.WorkerThread.IsBackground = false;
 				// These are assigned before Start, so they already hold values when the worker
 				// begins.
-				Mainform.SelectedIndex = base.Location.X;
-				Mainform.AttemptCount = base.Location.Y;
+				Mainform.FormLeft = base.Location.X;
+				Mainform.FormTop = base.Location.Y;
 				this.WorkerThread.Start();
 			}
 		}
@@ -576,7 +576,7 @@ namespace DraveFen.WifiWizard
 			{
 				foreach (ApiClient.TeamInfo team in ApiClient.ActiveProfile.Teams)
 				{
-					bool condition = team.Name.Equals(Convert.ToString(this.regionCombo.SelectedItem));
+					bool condition = team.Name.Equals(Convert.ToString(this.teamCombo.SelectedItem));
 					if (condition)
 					{
 						ApiClient.SelectedTeam = team;
@@ -594,15 +594,15 @@ namespace DraveFen.WifiWizard
 		private void OnNetworkDropDown(object sender, EventArgs e)
 		{
 			// Scanning starts only when no profiles are loaded and the team list is ready. The
-			// loop pads adapterCombo to at least two items with empty strings.
+			// loop pads networkCombo to at least two items with empty strings.
 			bool flag = Mainform.Profiles.Count > 0 || !Mainform.isTeamListReady;
 			if (!flag)
 			{
 				Mainform.isScanEnabled = true;
 				this.progressPictureBox.Visible = true;
-				while (this.adapterCombo.Items.Count < 2)
+				while (this.networkCombo.Items.Count < 2)
 				{
-					this.adapterCombo.Items.Add("");
+					this.networkCombo.Items.Add("");
 				}
 			}
 		}
@@ -619,16 +619,16 @@ namespace DraveFen.WifiWizard
 
 		private void OnNetworkTextChanged(object sender, EventArgs e)
 		{
-			bool flag = this.adapterCombo.Text != Mainform.placeholderText;
+			bool flag = this.networkCombo.Text != Mainform.placeholderText;
 			if (flag)
 			{
-				bool flag2 = this.adapterCombo.Text.Length > 0;
+				bool flag2 = this.networkCombo.Text.Length > 0;
 				if (flag2)
 				{
-					bool flag3 = this.locationBox.Text.Equals(AppConstants.PassphraseHint);
+					bool flag3 = this.passphraseBox.Text.Equals(AppConstants.PassphraseHint);
 					if (flag3)
 					{
-						this.locationBox.Text = "";
+						this.passphraseBox.Text = "";
 					}
 				}
 			}
@@ -636,29 +636,29 @@ namespace DraveFen.WifiWizard
 
 		private void OnNetworkSelected(object sender, EventArgs e)
 		{
-			bool flag = this.adapterCombo.Text == Mainform.placeholderText;
+			bool flag = this.networkCombo.Text == Mainform.placeholderText;
 			if (flag)
 			{
-				this.locationBox.Text = AppConstants.PassphraseHint;
+				this.passphraseBox.Text = AppConstants.PassphraseHint;
 			}
 			else
 			{
-				bool flag2 = this.adapterCombo.Text != Mainform.placeholderText;
+				bool flag2 = this.networkCombo.Text != Mainform.placeholderText;
 				if (flag2)
 				{
-					bool flag3 = this.adapterCombo.Text.Length > 0;
+					bool flag3 = this.networkCombo.Text.Length > 0;
 					if (flag3)
 					{
-						bool flag4 = this.locationBox.Text.Equals(AppConstants.PassphraseHint);
+						bool flag4 = this.passphraseBox.Text.Equals(AppConstants.PassphraseHint);
 						if (flag4)
 						{
-							this.locationBox.Text = "";
+							this.passphraseBox.Text = "";
 						}
 					}
 				}
 			}
 			bool profileApplied = false;
-			bool flag6 = this.adapterCombo.SelectedIndex > 0;
+			bool flag6 = this.networkCombo.SelectedIndex > 0;
 			if (flag6)
 			{
 				bool flag7 = Mainform.Profiles.Count > 0;
@@ -666,17 +666,17 @@ namespace DraveFen.WifiWizard
 				{
 					// Combo index n maps to Profiles[n - 1]. With 3 profiles, indexes 1 to 3 pass
 					// this check.
-					bool flag8 = Mainform.Profiles.Count >= this.adapterCombo.SelectedIndex;
+					bool flag8 = Mainform.Profiles.Count >= this.networkCombo.SelectedIndex;
 					if (flag8)
 					{
-						bool flag9 = Mainform.Profiles[this.adapterCombo.SelectedIndex - 1].userName.Length > 0;
+						bool flag9 = Mainform.Profiles[this.networkCombo.SelectedIndex - 1].userName.Length > 0;
 						if (flag9)
 						{
-							this.locationBox.Text = Mainform.Profiles[this.adapterCombo.SelectedIndex - 1].userName;
+							this.passphraseBox.Text = Mainform.Profiles[this.networkCombo.SelectedIndex - 1].userName;
 						}
 						else
 						{
-							this.locationBox.Text = "";
+							this.passphraseBox.Text = "";
 						}
 						profileApplied = true;
 					}
@@ -684,7 +684,7 @@ namespace DraveFen.WifiWizard
 			}
 			// Falls back to SavedProfiles by combo text. The loop does not stop at a match, so the
 			// last match with a non-empty userName wins.
-			bool flag10 = !profileApplied && this.adapterCombo.SelectedIndex > 0;
+			bool flag10 = !profileApplied && this.networkCombo.SelectedIndex > 0;
 			if (flag10)
 			{
 				bool flag11 = Mainform.SavedProfiles.Count > 0;
@@ -693,13 +693,13 @@ namespace DraveFen.WifiWizard
 					int num = 0;
 					while (num < Mainform.SavedProfiles.Count)
 					{
-						bool flag12 = Mainform.SavedProfiles[num].hostName.Equals(this.adapterCombo.Text);
+						bool flag12 = Mainform.SavedProfiles[num].hostName.Equals(this.networkCombo.Text);
 						if (flag12)
 						{
 							bool flag13 = Mainform.SavedProfiles[num].userName.Length > 0;
 							if (flag13)
 							{
-								this.locationBox.Text = Mainform.SavedProfiles[num].userName;
+								this.passphraseBox.Text = Mainform.SavedProfiles[num].userName;
 							}
 						}
 						num++;
@@ -707,10 +707,10 @@ namespace DraveFen.WifiWizard
 				}
 			}
 			// Index 0 with empty text clears the passphrase.
-			bool flag14 = this.adapterCombo.SelectedIndex == 0 && this.adapterCombo.Text.Length == 0;
+			bool flag14 = this.networkCombo.SelectedIndex == 0 && this.networkCombo.Text.Length == 0;
 			if (flag14)
 			{
-				this.locationBox.Text = "";
+				this.passphraseBox.Text = "";
 			}
 		}
 
@@ -742,25 +742,25 @@ namespace DraveFen.WifiWizard
 				bool flag3 = num > 100;
 				if (flag3)
 				{
-					this.languageCombo.SelectedIndex = 0;
+					this.txPowerCombo.SelectedIndex = 0;
 				}
 				else
 				{
 					bool flag4 = num > 30;
 					if (flag4)
 					{
-						this.languageCombo.SelectedIndex = 1;
+						this.txPowerCombo.SelectedIndex = 1;
 					}
 					else
 					{
 						bool flag5 = num > 15;
 						if (flag5)
 						{
-							this.languageCombo.SelectedIndex = 2;
+							this.txPowerCombo.SelectedIndex = 2;
 						}
 						else
 						{
-							this.languageCombo.SelectedIndex = 3;
+							this.txPowerCombo.SelectedIndex = 3;
 						}
 					}
 				}
@@ -771,8 +771,8 @@ namespace DraveFen.WifiWizard
 		{
 			// Turning TX power off also hides advancedOptionsCheckBox, and the call below updates
 			// the dependent boxes.
-			this.languageCombo.Visible = this.enableTxPowerCheckBox.Checked;
-			this.languageLabel.Visible = this.enableTxPowerCheckBox.Checked;
+			this.txPowerCombo.Visible = this.enableTxPowerCheckBox.Checked;
+			this.txPowerLabel.Visible = this.enableTxPowerCheckBox.Checked;
 			this.advancedOptionsCheckBox.Visible = this.enableTxPowerCheckBox.Checked;
 			this.UpdateKeyVisibility(null, null);
 		}

@@ -41,7 +41,7 @@ namespace DraveFen.WifiWizard
 
 		private static bool autoStart;
 
-		private static bool debugMode;
+		private static bool hasOneTeam;
 
 		private static bool isLocked;
 
@@ -71,19 +71,19 @@ namespace DraveFen.WifiWizard
 
 		private static string titleText;
 
-		private static string footerText;
+		private static string deviceSsid;
 
-		private static string lastError;
+		private static string devicePassword;
 
 		private static string nextButtonText;
 
 		private static string backButtonText;
 
-		private static string ssidOverride;
+		private static string emailOverride;
 
 		private static string passwordOverride;
 
-		private static string keyOverride;
+		private static string teamOverride;
 
 		private static string placeholderText;
 
@@ -105,9 +105,9 @@ namespace DraveFen.WifiWizard
 
 		internal static string AppTitle;
 
-		internal static int SelectedIndex;
+		internal static int FormLeft;
 
-		internal static int AttemptCount;
+		internal static int FormTop;
 
 		internal static LaunchMode RunMode;
 
@@ -209,9 +209,9 @@ namespace DraveFen.WifiWizard
 
 		private Label messageLabel;
 
-		private ComboBox languageCombo;
+		private ComboBox txPowerCombo;
 
-		private Label languageLabel;
+		private Label txPowerLabel;
 
 		private RadTextBoxControl ssidBox;
 
@@ -275,7 +275,7 @@ namespace DraveFen.WifiWizard
 
 		private Label errorDetailLabel;
 
-		private ComboBox adapterCombo;
+		private ComboBox networkCombo;
 
 		private Label adapterLabel;
 
@@ -321,19 +321,19 @@ namespace DraveFen.WifiWizard
 
 		private Panel reviewPanel;
 
-		private WizardPage introPage;
+		private WizardPage signInPage;
 
 		private LinkLabel helpLink;
 
-		private Button helpButton;
+		private Button signInButton;
 
 		private Label helpTextLabel;
 
 		private Label captionLabel;
 
-		private RadTextBoxControl logFileBox;
+		private RadTextBoxControl signInPasswordBox;
 
-		private RadTextBoxControl ssidOverrideBox;
+		private RadTextBoxControl emailBox;
 
 		private RadScrollablePanel scanScroller;
 
@@ -375,15 +375,15 @@ namespace DraveFen.WifiWizard
 
 		private Panel deviceInfoPanel;
 
-		private WizardPage errorPage;
+		private WizardPage teamPage;
 
 		private Label errorTitleLabel;
 
-		private ComboBox regionCombo;
+		private ComboBox teamCombo;
 
 		private Label regionLabel;
 
-		private Label countryLabel;
+		private Label signInMessageLabel;
 
 		private RadScrollablePanel regionScroller;
 
@@ -395,9 +395,9 @@ namespace DraveFen.WifiWizard
 
 		private Label retryHintLabel;
 
-		private RadTextBoxControl locationBox;
+		private RadTextBoxControl passphraseBox;
 
-		private PictureBox locationIcon;
+		private PictureBox revealPassphraseIcon;
 
 		private Label statusLabel2;
 
@@ -492,9 +492,9 @@ namespace DraveFen.WifiWizard
 			Mainform.instance = this;
 			Mainform.backButtonText = string.Empty;
 			Mainform.nextButtonText = string.Empty;
-			Mainform.ssidOverride = string.Empty;
+			Mainform.emailOverride = string.Empty;
 			Mainform.passwordOverride = string.Empty;
-			Mainform.keyOverride = string.Empty;
+			Mainform.teamOverride = string.Empty;
 			Mainform.RunMode = (LaunchMode)ConfigReader.GetInt(13224);
 			Mainform.isReportPending = (ConfigReader.GetInt(13228) != 0);
 			// This default API mode applies unless a switch below replaces it.
@@ -539,7 +539,7 @@ namespace DraveFen.WifiWizard
 						// The value is the rest of the argument after its prefix. The start index
 						// and the amount taken off the length must agree, or Substring throws and
 						// the catch drops the value.
-						Mainform.ssidOverride = text.Substring(ConfigReader.GetInt(13260), text.Length - ConfigReader.GetInt(13264));
+						Mainform.emailOverride = text.Substring(ConfigReader.GetInt(13260), text.Length - ConfigReader.GetInt(13264));
 					}
 					if (text.Substring(ConfigReader.GetInt(13268), ConfigReader.GetInt(13272)) == StringTable.Get(11904))
 					{
@@ -547,7 +547,7 @@ namespace DraveFen.WifiWizard
 					}
 					if (text.Substring(ConfigReader.GetInt(13284), ConfigReader.GetInt(13288)) == StringTable.Get(11915))
 					{
-						Mainform.keyOverride = text.Substring(ConfigReader.GetInt(13292), text.Length - ConfigReader.GetInt(13296));
+						Mainform.teamOverride = text.Substring(ConfigReader.GetInt(13292), text.Length - ConfigReader.GetInt(13296));
 					}
 				}
 				catch (Exception)
@@ -609,16 +609,16 @@ namespace DraveFen.WifiWizard
 			Mainform.AppTitle = Mainform.LocalResources.GetString(StringTable.Get(1285));
 			// Both combos are cleared before filling so repeated runs do not add duplicates. An
 			// item's index follows the order it is added in.
-			this.languageCombo.Items.Clear();
-			this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1312)));
-			this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1335)));
-			this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1356)));
-			this.languageCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1377)));
+			this.txPowerCombo.Items.Clear();
+			this.txPowerCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1312)));
+			this.txPowerCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1335)));
+			this.txPowerCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1356)));
+			this.txPowerCombo.Items.Add(Mainform.LocalResources.GetString(StringTable.Get(1377)));
 			this.securityCombo.Items.Clear();
 			this.securityCombo.Items.Add(StringTable.Get(1398) + Mainform.LocalResources.GetString(StringTable.Get(1403)));
 			this.securityCombo.Items.Add(StringTable.Get(1422) + Mainform.LocalResources.GetString(StringTable.Get(1403)));
 			this.securityCombo.Items.Add(StringTable.Get(1429) + Mainform.LocalResources.GetString(StringTable.Get(1434)));
-			Mainform.footerText = Mainform.LocalResources.GetString(StringTable.Get(1447));
+			Mainform.deviceSsid = Mainform.LocalResources.GetString(StringTable.Get(1447));
 			// isReportPending may already be set by a command-line switch. On available platforms
 			// it is overwritten here, before it decides whether advancedRadio is visible.
 			if (PlatformInfo.IsAvailable())
@@ -654,13 +654,13 @@ namespace DraveFen.WifiWizard
 			this.wizard.HelpButton.Click += this.OpenHelpLink;
 			// The overrides start out as empty strings in the constructor and are never null. A
 			// box is filled only when its value is longer than the configured minimum.
-			if (Mainform.ssidOverride.Length > ConfigReader.GetInt(4204))
+			if (Mainform.emailOverride.Length > ConfigReader.GetInt(4204))
 			{
-				this.ssidOverrideBox.Text = Mainform.ssidOverride;
+				this.emailBox.Text = Mainform.emailOverride;
 			}
 			if (Mainform.passwordOverride.Length > ConfigReader.GetInt(4208))
 			{
-				this.logFileBox.Text = Mainform.passwordOverride;
+				this.signInPasswordBox.Text = Mainform.passwordOverride;
 			}
 			if ((int)Mainform.RunMode == ConfigReader.GetInt(4212))
 			{
@@ -677,7 +677,7 @@ namespace DraveFen.WifiWizard
 			// A marker string in the resource text becomes Environment.NewLine, so a single
 			// resource entry can produce a multi-line tooltip.
 			this.hintProvider.SetToolTip(this.wifiRadio, Mainform.LocalResources.GetString(StringTable.Get(1573)).Replace(StringTable.Get(1600), Environment.NewLine));
-			this.hintProvider.SetToolTip(this.adapterCombo, Mainform.LocalResources.GetString(StringTable.Get(1605)));
+			this.hintProvider.SetToolTip(this.networkCombo, Mainform.LocalResources.GetString(StringTable.Get(1605)));
 			this.hintProvider.SetToolTip(this.statusDetailLabel, Mainform.LocalResources.GetString(StringTable.Get(1632)));
 			this.hintProvider.SetToolTip(this.statusLabel2, Mainform.LocalResources.GetString(StringTable.Get(1647)));
 			this.hintProvider.SetToolTip(this.progressPictureBox, Mainform.LocalResources.GetString(StringTable.Get(1670)));
@@ -770,7 +770,7 @@ namespace DraveFen.WifiWizard
 					e.Cancel = (ConfigReader.GetInt(4260) != 0);
 				}
 			}
-			else if (this.wizard.SelectedPage == this.introPage)
+			else if (this.wizard.SelectedPage == this.signInPage)
 			{
 				e.Cancel = (ConfigReader.GetInt(4264) != 0);
 				this.Cursor = Cursors.WaitCursor;
@@ -778,7 +778,7 @@ namespace DraveFen.WifiWizard
 				// cursor still showing, and any exception from the task is not observed here.
 				_ = this.login_checkLoginPage();
 			}
-			else if (this.wizard.SelectedPage == this.errorPage)
+			else if (this.wizard.SelectedPage == this.teamPage)
 			{
 				this.wizard.SelectedPage = this.adapterPage;
 				e.Cancel = (ConfigReader.GetInt(4268) != 0);
@@ -974,30 +974,30 @@ namespace DraveFen.WifiWizard
 				{
 					return;
 				}
-				if (this.wizard.SelectedPage == this.introPage)
+				if (this.wizard.SelectedPage == this.signInPage)
 				{
 					e.Cancel = (ConfigReader.GetInt(4428) != 0);
-					// Going back from the intro page resets the connection mode before the jump to
+					// Going back from the sign-in page resets the connection mode before the jump to
 					// the adapter page.
 					Mainform.selectedConnection = (AppConstants.ConnectionMode)ConfigReader.GetInt(4432);
 					this.wizard.SelectedPage = this.adapterPage;
 				}
-				else if (this.wizard.SelectedPage == this.errorPage)
+				else if (this.wizard.SelectedPage == this.teamPage)
 				{
-					this.wizard.SelectedPage = this.introPage;
+					this.wizard.SelectedPage = this.signInPage;
 					e.Cancel = (ConfigReader.GetInt(4436) != 0);
 				}
 				else if (this.wizard.SelectedPage == this.adapterPage)
 				{
 					// From the adapter page, Back returns to mode selection for the two modes that
-					// skip the intro, and to the intro page otherwise.
+					// skip sign-in, and to the sign-in page otherwise.
 					if ((int)Mainform.selectedConnection == ConfigReader.GetInt(4440) || (int)Mainform.selectedConnection == ConfigReader.GetInt(4444))
 					{
 						this.wizard.SelectedPage = this.modeSelectionPage;
 					}
 					else
 					{
-						this.wizard.SelectedPage = this.introPage;
+						this.wizard.SelectedPage = this.signInPage;
 					}
 					e.Cancel = (ConfigReader.GetInt(4448) != 0);
 				}

@@ -90,8 +90,8 @@ namespace DraveFen.WifiWizard
         private void Password_Load(object sender, EventArgs e)
         {
             StartPosition = (FormStartPosition)ConfigReader.GetInt(13408);
-            // Placed at configured offsets from Mainform.SelectedIndex and Mainform.AttemptCount.
-            Location = new System.Drawing.Point(Mainform.SelectedIndex + ConfigReader.GetInt(13412), Mainform.AttemptCount + ConfigReader.GetInt(13416));
+            // Placed at configured offsets from Mainform.FormLeft and Mainform.FormTop.
+            Location = new System.Drawing.Point(Mainform.FormLeft + ConfigReader.GetInt(13412), Mainform.FormTop + ConfigReader.GetInt(13416));
         }
 
         #region Windows Form Designer generated code
