@@ -288,9 +288,8 @@ namespace DraveFen.WifiWizard
 		private bool ValidateNumericBox(RadTextBoxControl textBox, int maxValue, bool allowZero = false)
 		{
 			int value;
-			bool flag = textBox.Text.Length < 1 || (Regex.IsMatch(textBox.Text, "[^0-9]") || (!int.TryParse(textBox.Text, out value) || value > maxValue || (!allowZero && value == 0)));
 			bool result;
-			if (flag)
+			if (textBox.Text.Length < 1 || (Regex.IsMatch(textBox.Text, "[^0-9]") || (!int.TryParse(textBox.Text, out value) || value > maxValue || (!allowZero && value == 0))))
 			{
 				textBox.ForeColor = Color.FromArgb(218, 0, 0);
 				result = false;
@@ -311,8 +310,7 @@ namespace DraveFen.WifiWizard
 			for (int i = 0; i < array.Length; i++)
 			{
 				char c = array[i];
-				bool flag = (int)c > 126 || (int)c < 32;
-				if (flag)
+				if (c > 126 || c < 32)
 				{
 					textBox.ForeColor = Color.FromArgb(218, 0, 0);
 					return false;
@@ -330,8 +328,7 @@ namespace DraveFen.WifiWizard
 			for (int i = 0; i < array.Length; i++)
 			{
 				char c = array[i];
-				bool flag = (int)c > 126 || ((int)c < 32 || (int)c == 44);
-				if (flag)
+				if (c > 126 || c < 32 || c == 44)
 				{
 					textBox.ForeColor = Color.FromArgb(218, 0, 0);
 					return false;
@@ -342,9 +339,8 @@ namespace DraveFen.WifiWizard
 
 		private List<string> GetTeamNames()
 		{
-			bool flag = ApiClient.ActiveProfile.Teams == null;
 			List<string> result;
-			if (flag)
+			if (ApiClient.ActiveProfile.Teams == null)
 			{
 				result = new List<string>();
 			}
@@ -366,9 +362,8 @@ namespace DraveFen.WifiWizard
 		/// </summary>
 		private int FindTeamId(string name)
 		{
-			bool flag = ApiClient.ActiveProfile.Teams == null;
 			int result;
-			if (flag)
+			if (ApiClient.ActiveProfile.Teams == null)
 			{
 				result = 0;
 			}
@@ -376,8 +371,7 @@ namespace DraveFen.WifiWizard
 			{
 				foreach (ApiClient.TeamInfo team in ApiClient.ActiveProfile.Teams)
 				{
-					bool flag2 = name.Equals(team.Name);
-					if (flag2)
+					if (name.Equals(team.Name))
 					{
 						return team.ID;
 					}
@@ -454,11 +448,9 @@ namespace DraveFen.WifiWizard
 			this.ssidTextBox.Visible = (this.manualEntryRadio.CheckState == CheckState.Checked);
 			this.passwordLabel.Visible = (this.manualEntryRadio.CheckState == CheckState.Indeterminate);
 			this.passwordTextBox.Visible = (this.manualEntryRadio.CheckState == CheckState.Checked);
-			bool flag = this.manualEntryRadio.CheckState == CheckState.Indeterminate;
-			if (flag)
+			if (this.manualEntryRadio.CheckState == CheckState.Indeterminate)
 			{
-				bool flag2 = string.IsNullOrEmpty(Mainform.deviceSsid);
-				if (flag2)
+				if (string.IsNullOrEmpty(Mainform.deviceSsid))
 				{
 					this.ssidTextBox.Text = "";
 					this.passwordTextBox.Text = "";
@@ -471,8 +463,7 @@ namespace DraveFen.WifiWizard
 			}
 			else
 			{
-				bool flag3 = !string.IsNullOrEmpty(Mainform.deviceSsid);
-				if (flag3)
+				if (!string.IsNullOrEmpty(Mainform.deviceSsid))
 				{
 					this.ssidTextBox.Text = Mainform.deviceSsid;
 					this.passwordTextBox.Text = Mainform.devicePassword;
@@ -542,8 +533,7 @@ namespace DraveFen.WifiWizard
 		/// </summary>
 		private void OnWizardStarted(object sender, EventArgs e)
 		{
-			bool flag = Mainform.hideOnClose;
-			if (!flag)
+			if (!Mainform.hideOnClose)
 			{
 				Mainform.hideOnClose = true;
 				this.messageLabel.Text = "";
@@ -571,13 +561,11 @@ namespace DraveFen.WifiWizard
 		{
 			// The change is ignored while isLocked is set. With no matching name, SelectedTeam
 			// keeps its previous value.
-			bool flag = !Mainform.isLocked;
-			if (flag)
+			if (!Mainform.isLocked)
 			{
 				foreach (ApiClient.TeamInfo team in ApiClient.ActiveProfile.Teams)
 				{
-					bool condition = team.Name.Equals(Convert.ToString(this.teamCombo.SelectedItem));
-					if (condition)
+					if (team.Name.Equals(Convert.ToString(this.teamCombo.SelectedItem)))
 					{
 						ApiClient.SelectedTeam = team;
 						break;
@@ -595,8 +583,7 @@ namespace DraveFen.WifiWizard
 		{
 			// Scanning starts only when no profiles are loaded and the team list is ready. The
 			// loop pads networkCombo to at least two items with empty strings.
-			bool flag = Mainform.Profiles.Count > 0 || !Mainform.isTeamListReady;
-			if (!flag)
+			if (Mainform.Profiles.Count == 0 && Mainform.isTeamListReady)
 			{
 				Mainform.isScanEnabled = true;
 				this.progressPictureBox.Visible = true;
@@ -609,8 +596,7 @@ namespace DraveFen.WifiWizard
 
 		private void OnNetworkLeave(object sender, EventArgs e)
 		{
-			bool flag = Mainform.Profiles.Count > 0 || !Mainform.isTeamListReady;
-			if (!flag)
+			if (Mainform.Profiles.Count == 0 && Mainform.isTeamListReady)
 			{
 				Mainform.isScanEnabled = false;
 				this.progressPictureBox.Visible = false;
@@ -619,14 +605,11 @@ namespace DraveFen.WifiWizard
 
 		private void OnNetworkTextChanged(object sender, EventArgs e)
 		{
-			bool flag = this.networkCombo.Text != Mainform.placeholderText;
-			if (flag)
+			if (this.networkCombo.Text != Mainform.placeholderText)
 			{
-				bool flag2 = this.networkCombo.Text.Length > 0;
-				if (flag2)
+				if (this.networkCombo.Text.Length > 0)
 				{
-					bool flag3 = this.passphraseBox.Text.Equals(AppConstants.PassphraseHint);
-					if (flag3)
+					if (this.passphraseBox.Text.Equals(AppConstants.PassphraseHint))
 					{
 						this.passphraseBox.Text = "";
 					}
@@ -723,8 +706,7 @@ namespace DraveFen.WifiWizard
 		private void ApplyDevicePower()
 		{
 			int num = 0;
-			bool flag = Mainform.Handles == null;
-			if (flag)
+			if (Mainform.Handles == null)
 			{
 				Mainform.instance.LoadSettings();
 			}
@@ -732,29 +714,25 @@ namespace DraveFen.WifiWizard
 			{
 				for (int i = 0; i < Mainform.Handles.Length; i++)
 				{
-					bool flag2 = Mainform.Handles[i] != null;
-					if (flag2)
+					if (Mainform.Handles[i] != null)
 					{
 						num = Mainform.DetectedTypes[i].Memory[Mainform.DetectedTypes[i].WIFI_TX_POWER[0]];
 						break;
 					}
 				}
-				bool flag3 = num > 100;
-				if (flag3)
+				if (num > 100)
 				{
 					this.txPowerCombo.SelectedIndex = 0;
 				}
 				else
 				{
-					bool flag4 = num > 30;
-					if (flag4)
+					if (num > 30)
 					{
 						this.txPowerCombo.SelectedIndex = 1;
 					}
 					else
 					{
-						bool flag5 = num > 15;
-						if (flag5)
+						if (num > 15)
 						{
 							this.txPowerCombo.SelectedIndex = 2;
 						}
@@ -804,8 +782,7 @@ namespace DraveFen.WifiWizard
 
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
