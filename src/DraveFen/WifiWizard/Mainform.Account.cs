@@ -93,7 +93,7 @@ namespace DraveFen.WifiWizard
                     {
                         signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13051));
                     }
-                    else if ((int)ApiClient.LoginResult == 0)
+                    else if (ApiClient.LoginResult == ApiClient.LoginStatus.NoResponse)
                     {
                         signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13080));
                     }
@@ -105,7 +105,7 @@ namespace DraveFen.WifiWizard
                     {
                         // Results with no mapping put the enum's formatted value into the
                         // template's placeholder.
-                        signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13018)).Replace(StringTable.Get(14697), ((Enum)ApiClient.LoginResult).ToString(StringTable.Get(14702)));
+                        signInMessageLabel.Text = LocalResources.GetString(StringTable.Get(13018)).Replace(StringTable.Get(14697), ApiClient.LoginResult.ToString(StringTable.Get(14702)));
                     }
                 }
             }

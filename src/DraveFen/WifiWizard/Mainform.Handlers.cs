@@ -120,15 +120,15 @@ namespace DraveFen.WifiWizard
 						bool flag10 = !Mainform.isFinishing && !Mainform.autoConnect;
 						if (flag10)
 						{
-							bool flag11 = (DateTime.UtcNow - Mainform.lastScanTime).TotalSeconds > (double)(36.0 + (double)num);
+							bool flag11 = (DateTime.UtcNow - Mainform.lastScanTime).TotalSeconds > 36.0 + num;
 							if (flag11)
 							{
-								Mainform.hasTimedOut = ((DateTime.UtcNow - Mainform.lastScanTime).TotalSeconds > (double)(3.0 + (double)num));
+								Mainform.hasTimedOut = ((DateTime.UtcNow - Mainform.lastScanTime).TotalSeconds > 3.0 + num);
 								Mainform.instance.ScanDevices();
 								// Finishing starts when every interface has a detected type or
 								// when the 180 s plus per-interface ceiling has passed, whichever
 								// comes first.
-								bool flag12 = Mainform.DetectedTypes.Length == Mainform.interfaceNames.Length || (DateTime.UtcNow - Mainform.lastScanTime).TotalSeconds > (double)(180.0 + (double)num);
+								bool flag12 = Mainform.DetectedTypes.Length == Mainform.interfaceNames.Length || (DateTime.UtcNow - Mainform.lastScanTime).TotalSeconds > 180.0 + num;
 								if (flag12)
 								{
 									Mainform.isFinishing = true;
