@@ -6,8 +6,8 @@ namespace Helpers
     /// </summary>
     internal sealed class ProtectedSettings
     {
-        internal string hostName;
-        internal string userName;
+        internal string networkName;
+        internal string passphrase;
         internal string domain;
         internal byte[] keyBytes;
         internal byte[] ivBytes;
@@ -16,8 +16,8 @@ namespace Helpers
 
         internal ProtectedSettings()
         {
-            hostName = string.Empty;
-            userName = string.Empty;
+            networkName = string.Empty;
+            passphrase = string.Empty;
             domain = string.Empty;
             keyBytes = CryptoHelper.GetBytes(ConfigReader.GetInt(13316));
             ivBytes = CryptoHelper.GetBytes(ConfigReader.GetInt(13320));

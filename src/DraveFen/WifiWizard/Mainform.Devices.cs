@@ -119,15 +119,15 @@ namespace DraveFen.WifiWizard
             foreach (DeviceInfo device in Mainform.DetectedTypes ?? new DeviceInfo[0])
             {
                 string ssid = ReadText(device.Memory, device.WIFI_SSID);
-                if (ssid.Length > 0 && !Mainform.Profiles.Any(p => p.hostName == ssid))
+                if (ssid.Length > 0 && !Mainform.Profiles.Any(p => p.networkName == ssid))
                 {
-                    Mainform.Profiles.Add(new ProtectedSettings { hostName = ssid, userName = ReadText(device.Memory, device.WIFI_PASSPHRASE) });
+                    Mainform.Profiles.Add(new ProtectedSettings { networkName = ssid, passphrase = ReadText(device.Memory, device.WIFI_PASSPHRASE) });
                 }
             }
             this.networkCombo.Items.Clear();
             this.networkCombo.Items.Add(Mainform.placeholderText);
-            this.networkCombo.Items.AddRange(Mainform.Profiles.Select(p => p.hostName).ToArray());
-            this.networkCombo.Items.AddRange(Mainform.SavedProfiles.Select(p => p.hostName).Where(name => !this.networkCombo.Items.Contains(name)).ToArray());
+            this.networkCombo.Items.AddRange(Mainform.Profiles.Select(p => p.networkName).ToArray());
+            this.networkCombo.Items.AddRange(Mainform.SavedProfiles.Select(p => p.networkName).Where(name => !this.networkCombo.Items.Contains(name)).ToArray());
             this.networkCombo.SelectedIndex = 0;
             Mainform.isTeamListReady = true;
         }
@@ -426,9 +426,9 @@ namespace DraveFen.WifiWizard
                 foreach (string line in File.ReadAllLines(ProfileFile))
                 {
                     string[] parts = line.Split('\t');
-                    ProtectedSettings profile = new ProtectedSettings { hostName = Encoding.UTF8.GetString(Convert.FromBase64String(parts[0])) };
+                    ProtectedSettings profile = new ProtectedSettings { networkName = Encoding.UTF8.GetString(Convert.FromBase64String(parts[0])) };
                     byte[] secret = Crypt(profile, Convert.FromBase64String(parts[1]), Convert.FromBase64String(parts[2]), false);
-                    profile.userName = Encoding.UTF8.GetString(secret);
+                    profile.passphrase = Encoding.UTF8.GetString(secret);
                     profiles.Add(profile);
                 }
             }
@@ -440,7 +440,7 @@ namespace DraveFen.WifiWizard
             List<string> lines = File.Exists(ProfileFile) ? File.ReadAllLines(ProfileFile).ToList() : new List<string>();
             string key = Convert.ToBase64String(Encoding.UTF8.GetBytes(name));
             lines.RemoveAll(line => line.StartsWith(key + "\t", StringComparison.Ordinal));
-            ProtectedSettings profile = new ProtectedSettings { hostName = name, userName = passphrase };
+            ProtectedSettings profile = new ProtectedSettings { networkName = name, passphrase = passphrase };
             byte[] salt = profile.useSalt ? new byte[16] : profile.ivBytes;
             if (profile.useSalt)
             {

@@ -652,10 +652,10 @@ namespace DraveFen.WifiWizard
 					bool flag8 = Mainform.Profiles.Count >= this.networkCombo.SelectedIndex;
 					if (flag8)
 					{
-						bool flag9 = Mainform.Profiles[this.networkCombo.SelectedIndex - 1].userName.Length > 0;
+						bool flag9 = Mainform.Profiles[this.networkCombo.SelectedIndex - 1].passphrase.Length > 0;
 						if (flag9)
 						{
-							this.passphraseBox.Text = Mainform.Profiles[this.networkCombo.SelectedIndex - 1].userName;
+							this.passphraseBox.Text = Mainform.Profiles[this.networkCombo.SelectedIndex - 1].passphrase;
 						}
 						else
 						{
@@ -666,7 +666,7 @@ namespace DraveFen.WifiWizard
 				}
 			}
 			// Falls back to SavedProfiles by combo text. The loop does not stop at a match, so the
-			// last match with a non-empty userName wins.
+			// last match with a non-empty passphrase wins.
 			bool flag10 = !profileApplied && this.networkCombo.SelectedIndex > 0;
 			if (flag10)
 			{
@@ -676,13 +676,13 @@ namespace DraveFen.WifiWizard
 					int num = 0;
 					while (num < Mainform.SavedProfiles.Count)
 					{
-						bool flag12 = Mainform.SavedProfiles[num].hostName.Equals(this.networkCombo.Text);
+						bool flag12 = Mainform.SavedProfiles[num].networkName.Equals(this.networkCombo.Text);
 						if (flag12)
 						{
-							bool flag13 = Mainform.SavedProfiles[num].userName.Length > 0;
+							bool flag13 = Mainform.SavedProfiles[num].passphrase.Length > 0;
 							if (flag13)
 							{
-								this.passphraseBox.Text = Mainform.SavedProfiles[num].userName;
+								this.passphraseBox.Text = Mainform.SavedProfiles[num].passphrase;
 							}
 						}
 						num++;
