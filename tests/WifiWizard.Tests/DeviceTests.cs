@@ -91,8 +91,15 @@ namespace DraveFen.WifiWizard.Tests
         [Fact]
         public void PasswordPageSwitchesEntryAndNormalizes()
         {
-            Devices(Device("DF-2", isInterface: true, password: "4321"));
+            Devices(Device("DF-2", isInterface: true));
             Mainform form = OpenOnDevices("ethernetRadio");
+            Next(form);
+            Next(form);
+            Assert.Equal("scanPage", PageName(form));
+            Close(form);
+
+            Devices(Device("DF-2", isInterface: true, password: "4321"));
+            form = OpenOnDevices("ethernetRadio");
             Next(form);
             Assert.Equal("passwordPage", PageName(form));
             RadTextBoxControl box = Get<RadTextBoxControl>(form, "passwordTextBox");

@@ -185,7 +185,7 @@ namespace DraveFen.WifiWizard
         private void PreparePasswordPage()
         {
             DraveFenHandle first = Mainform.Handles.FirstOrDefault(handle => handle != null);
-            Mainform.devicePassword = first == null ? string.Empty : first.Password;
+            Mainform.devicePassword = string.IsNullOrEmpty(first?.Password) ? AppConstants.DefaultPassword : first.Password;
             this.pskHintLabel.Text = Mainform.deviceSsid;
             this.passwordLabel.Text = Mainform.devicePassword;
             this.autoRadio.Checked = true;
